@@ -59,7 +59,7 @@ namespace dalvinor
             db_selectrng insertDateWindow = new db_selectrng("insert");
             insertDateWindow.Owner = this;
             insertDateWindow.StartPosition = FormStartPosition.Manual;
-            insertDateWindow.Location = new System.Drawing.Point((int)System.Windows.SystemParameters.PrimaryScreenWidth / 2, 320);
+            insertDateWindow.Location = new System.Drawing.Point(Screen.PrimaryScreen.Bounds.Width / 2, 320);
             insertDateWindow.Show();
         }
 

@@ -264,7 +264,7 @@ namespace dalvinor
             var newWin = new db_selectrng("update") {
                 Owner = this,
                 StartPosition = FormStartPosition.Manual,
-                Location = new Point((int)System.Windows.SystemParameters.PrimaryScreenWidth / 2, 320)
+                Location = new Point(Screen.PrimaryScreen.Bounds.Width / 2, 320)
             };
             newWin.Show();
         }

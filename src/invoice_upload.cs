@@ -411,7 +411,7 @@ namespace dalvinor
             int x = 1;
             try
             {
-                x = fun_normal.getLastRowIndex(sheet);
+                x = myClass.getLastRowIndex(sheet);
                 invoice = JsonConvert.DeserializeObject<invoiceOcr>(str);
                 // The row is written from column B at offset x from B1, with col + 1 = 27 values,
                 // in the same order as the header from "日期" to "存储文件名". Column A ("uid") is left
@@ -475,7 +475,7 @@ namespace dalvinor
                 sheet.Name = "发票管理";
             }
             sheet.Activate();
-            if (fun_normal.getLastRowIndex(sheet) == 1)
+            if (myClass.getLastRowIndex(sheet) == 1)
             {
                 // col + 2 = 28 header cells, one more than each data row because of the "uid"
                 // column in A. The header is written only when getLastRowIndex reports 1.

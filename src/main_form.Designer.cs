@@ -31,6 +31,18 @@ namespace dalvinor
         private System.Windows.Forms.Timer timer_start;
         internal Microsoft.Office.Tools.Ribbon.RibbonToggleButton tool_btn_navigation;
         internal Microsoft.Office.Tools.Ribbon.RibbonToggleButton tool_btn_light;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton invoice_ocr;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton invoice_down;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton db_btn_down;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton db_btn_insert;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton db_btn_update;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton db_del;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton tool_btn_directory;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton tool_btn_tablecopy;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton tool_btn_regular;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton user_btn;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton db_set;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton flow_set;
 
         /// <summary>
         /// 清理所有正在使用的资源。

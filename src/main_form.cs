@@ -507,6 +507,16 @@ namespace dalvinor
             }
         }
 
+        //每个excel窗口一个导航窗体
+        private Microsoft.Office.Tools.CustomTaskPane RightPane;
+        private Dictionary<int, Microsoft.Office.Tools.CustomTaskPane> HwndPaneDic = new Dictionary<int, Microsoft.Office.Tools.CustomTaskPane>();
+
+        //关闭导航窗体时同步按钮状态
+        private void CustomPane_VisibleChanged(object sender, EventArgs e)
+        {
+            this.tool_btn_navigation.Checked = ((Microsoft.Office.Tools.CustomTaskPane)sender).Visible;
+        }
+
         //按excel窗口取对应的右侧导航窗体，没有则新建
         private void RefreshRightPane(int HwndInt)
         {
@@ -584,6 +594,29 @@ namespace dalvinor
             {
                 MessageBox.Show("出现错误，请退出excel重试！");
             }
+        }
+
+        //聚光灯：打开时记录工作簿和工作表，给选中单元格所在行列上色
+        private void tool_btn_light_Click(object sender, RibbonControlEventArgs e)
+        {
+            if (this.tool_btn_light.Checked)
+            {
+                wbn = myClass.ExcelApp.ActiveWorkbook.Name;
+                shn = myClass.ExcelApp.ActiveSheet;
+                // 与无底色(16777215)异或后为浅黄色
+                color_row = 3342336L;
+                ChangeColors(myClass.ExcelApp.Selection);
+            }
+            else
+            {
+                close_light();
+            }
+        }
+
+        private void close_light()
+        {
+            ClearSpotlight();
+            color_row = 0;
         }
 
         private void tool_btn_regular_Click(object sender, RibbonControlEventArgs e)

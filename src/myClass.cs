@@ -6,10 +6,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using CredentialManagement;
 using Microsoft.Office.Tools;
 using Microsoft.Office.Tools.Excel;
-using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using dalvinor.DBContral;
@@ -36,6 +34,7 @@ namespace dalvinor
         public static string qCloud_region;
         public static string qcloud_bucket_url;
         public static Excel.Range clean_myrange;
+        public static bool isopen = true;
 
         public static DataTable mapping = new DataTable();
         public static DataTable roles = new DataTable();

@@ -1,3 +1,4 @@
+using System;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace dalvinor

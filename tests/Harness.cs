@@ -2,6 +2,7 @@
 // answering, waiting for the add-in's background loads, and reaching a form's private parts.
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -9,6 +10,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Office.Tools;
 using Microsoft.Office.Tools.Excel;
+using MySql.Data.MySqlClient;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -16,6 +18,12 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace dalvinor.tests
 {
+    // Every test class derives from this, so the add-in is loaded before myClass is first touched.
+    public class HostTest
+    {
+        public HostTest() { Host.Init(); }
+    }
+
     static class Host
     {
         public static Excel.Application App;
@@ -32,6 +40,37 @@ namespace dalvinor.tests
             Ribbon = (main_form)addIn.CreateRibbonObjects()[0];
             LoadMessages = Answer(() => Ribbon.RaiseLoad());
         }
+
+        // Signs in through 用户登录 as a person would, and waits for the mappings to load.
+        public static List<string> Login(string name, string password)
+        {
+            DataTable colShow = myClass.col_show, wherestr = myClass.wherestr;
+            Ribbon.user_btn.PerformClick();
+            user_login form = Open<user_login>();
+            Get<TextBox>(form, "txt_name").Text = name;
+            Get<TextBox>(form, "txt_pwd").Text = password;
+            List<string> messages = Answer(() => Get<Button>(form, "btn_login").PerformClick());
+            if (messages.Count == 0)
+            {
+                Assert.True(WaitFor(() => myClass.userInfo.isadmin ? myClass.col_show != colShow : myClass.wherestr != wherestr));
+            }
+            form.Close();
+            return messages;
+        }
+
+        public static DataTable Query(string sql, params object[] args)
+        {
+            using (MySqlConnection con = new MySqlConnection(myClass.userInfo.sqlStr + "database=demo;"))
+            {
+                MySqlCommand cmd = new MySqlCommand(sql, con);
+                for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@p" + i, args[i]);
+                DataTable dt = new DataTable();
+                new MySqlDataAdapter(cmd).Fill(dt);
+                return dt;
+            }
+        }
+
+        public static void Init() { }
 
         public static Excel.Worksheet Sheet(string name)
         {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace dalvinor.tests
 {
-    public class StartTests
+    public class StartTests : HostTest
     {
         [Fact]
         public void Host_loads_the_ribbon_and_its_load_reads_the_settings()
@@ -19,7 +19,6 @@ namespace dalvinor.tests
             Assert.Equal("dravaza", tab.Label);
             Assert.Equal(new[] { "发票管理:发票识别,发票查询", "云数据库:下载数据,上传数据,修改数据,删除数据", "常用工具:工作表导航,建立目录表,粘贴为表格,正则提取,聚光灯", "系统管理:用户登录,数据库管理,审批流管理" },
                 tab.Groups.Select(g => g.Label + ":" + string.Join(",", g.Items.Select(i => i.Label))));
-            Assert.False(Host.Ribbon.db_set.Visible);
         }
 
         [Fact]

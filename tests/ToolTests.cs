@@ -6,7 +6,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace dalvinor.tests
 {
-    public class ToolTests
+    public class ToolTests : HostTest
     {
         [Fact]
         public void Directory_lists_every_other_sheet_and_a_rebuild_refreshes_it()

@@ -39,6 +39,7 @@ namespace dalvinor
             table_list.DataSource = new System.Windows.Forms.BindingSource(myClass.tablemapping, null);
             table_list.DisplayMember = "Key";
             table_list.ValueMember = "Value";
+            table_list.SelectedIndex = 0;
 
             // Set only after all three lists are bound. Binding raises SelectedIndexChanged, and
             // the handlers must not run against half-initialised lists.

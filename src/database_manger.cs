@@ -243,8 +243,7 @@ namespace dalvinor
                 String res = myClass.DBCtrl.runSql(sqlStr, myClass.userInfo.sqlStr, myClass.userInfo.tokenuser, myClass.userInfo.tokenStr);
 
                 int tempNum = -1;
-                int.TryParse(res, out tempNum);
-                if (tempNum > -1)
+                if (int.TryParse(res, out tempNum))
                 {
                     msg_db2.Text = "索引操作完成，关闭本窗口重新打开查看！";
                     myClass.getonlycolmapping();
@@ -351,8 +350,7 @@ namespace dalvinor
                 String res = myClass.DBCtrl.runSql(sqlstr.ToString(), myClass.userInfo.sqlStr, myClass.userInfo.tokenuser, myClass.userInfo.tokenStr);
 
                 int tempNum = -1;
-                int.TryParse(res, out tempNum);
-                if (tempNum > -1)
+                if (int.TryParse(res, out tempNum))
                 {
                     msg_db2.Text = mytype.chnname+"列操作完成，关闭本窗口重新打开查看！";
                     // The edit state is reset so the next click on createColumn builds a new
@@ -476,8 +474,7 @@ namespace dalvinor
                 String res = myClass.DBCtrl.runSql(sqlStr, myClass.userInfo.sqlStr, myClass.userInfo.tokenuser, myClass.userInfo.tokenStr);
 
                 int tempNum = -1;
-                int.TryParse(res, out tempNum);
-                if (tempNum > -1)
+                if (int.TryParse(res, out tempNum))
                 {
                     msg_db.Text = "删除操作完成，关闭本窗口重新打开查看！";
                     myClass.getonlytablemapping();
@@ -504,8 +501,7 @@ namespace dalvinor
                 String res = myClass.DBCtrl.runSql(sqlStr, myClass.userInfo.sqlStr, myClass.userInfo.tokenuser, myClass.userInfo.tokenStr);
 
                 int tempNum = -1;
-                int.TryParse(res, out tempNum);
-                if (tempNum > -1)
+                if (int.TryParse(res, out tempNum))
                 {
                     msg_db2.Text = "删除操作完成，关闭本窗口重新打开查看！";
                     myClass.getonlycolmapping();

@@ -82,17 +82,17 @@ namespace dalvinor.tests
         public void Admin_links_a_column_to_another_tables_unique_column()
         {
             Relogin();
-            string parent = "t_dep_" + fun_normal.radom(4), child = "t_emp_" + fun_normal.radom(4);
+            string parent = "t_dep_" + fun_normal.radom(4), child = "t_emp_" + fun_normal.radom(4), link = "dep_" + fun_normal.radom(4);
             user u = myClass.userInfo;
             myClass.DBCtrl.createDT("demo", parent, "部门表" + fun_normal.radom(4), "admin", u.sqlStr, u.tokenuser, u.tokenStr);
             myClass.DBCtrl.createDT("demo", child, "员工表" + fun_normal.radom(4), "admin", u.sqlStr, u.tokenuser, u.tokenStr);
             myClass.DBCtrl.runSql("alter table demo." + parent + " add code varchar(20) null comment '部门编码', add unique index code(code)", u.sqlStr, u.tokenuser, u.tokenStr);
-            myClass.DBCtrl.runSql("alter table demo." + child + " add dep_code varchar(20) null comment '所属部门'", u.sqlStr, u.tokenuser, u.tokenStr);
+            myClass.DBCtrl.runSql("alter table demo." + child + " add " + link + " varchar(20) null comment '所属部门'", u.sqlStr, u.tokenuser, u.tokenStr);
             Relogin();
 
             database_manger form = OpenManager(child, 0);
             DataGridView grid = Host.Get<DataGridView>(form, "dataGridView1");
-            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => !r.IsNewRow && r.Cells["itemvalue"].Value.ToString() == "dep_code").Cells["item"];
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => !r.IsNewRow && r.Cells["itemvalue"].Value.ToString() == link).Cells["item"];
             Host.Call(form, "dataGridView1_CellMouseDoubleClick", grid, null);
             Host.Get<CheckBox>(form, "isuniquebox").Checked = true;
             Host.Get<ComboBox>(form, "guanliantable").SelectedValue = parent;
@@ -100,8 +100,8 @@ namespace dalvinor.tests
             Host.Get<Button>(form, "button2").PerformClick();
             Assert.Equal("索引操作完成，关闭本窗口重新打开查看！", Host.Get<Label>(form, "msg_db2").Text);
             form.Close();
-            DataRow fk = Host.Query("select constraint_name, referenced_table_name, referenced_column_name from information_schema.key_column_usage where table_schema = 'demo' and table_name = @p0 and column_name = 'dep_code'", child).Rows[0];
-            Assert.Equal(new object[] { "dep_code_foreign", parent, "code" }, fk.ItemArray);
+            DataRow fk = Host.Query("select constraint_name, referenced_table_name, referenced_column_name from information_schema.key_column_usage where table_schema = 'demo' and table_name = @p0 and column_name = @p1", child, link).Rows[0];
+            Assert.Equal(new object[] { link + "_foreign", parent, "code" }, fk.ItemArray);
         }
 
         [Fact]

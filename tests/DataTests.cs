@@ -11,10 +11,17 @@ namespace dalvinor.tests
     {
         static readonly string table = "t_goods_" + fun_normal.radom(4), caption = "商品" + fun_normal.radom(4);
         static readonly string readonlyTable = "t_view_" + fun_normal.radom(4), readonlyCaption = "只读" + fun_normal.radom(4);
-        static readonly Excel.Worksheet sheet;
+        static Excel.Worksheet sheet;
+
+        // Set up on first use, not in a static constructor: Mono would initialise myClass
+        // before the add-in is loaded.
+        public DataTests()
+        {
+            if (sheet == null) Prepare();
+        }
 
         // An admin makes the tables and grants user1 all rights on one, download only on the other.
-        static DataTests()
+        static void Prepare()
         {
             Host.Login("admin", "admin123");
             user u = myClass.userInfo;

@@ -64,5 +64,60 @@ namespace dalvinor.tests
             Host.Call(Host.Ribbon, "SetCellColor", white, 3342336L);
             Assert.Equal(16777215L, (long)white.Interior.Color);
         }
+
+        [Fact]
+        public void Navigation_pane_lists_the_sheets_and_activates_the_clicked_one()
+        {
+            Excel.Worksheet target = Host.Sheet("导航");
+            Host.Sheet("其他");
+            Host.Ribbon.tool_btn_navigation.PerformClick();
+            CustomTaskPane pane = Host.Panes.Cast<CustomTaskPane>().Single();
+            Assert.True(pane.Visible);
+            ListBox list = Host.Get<ListBox>(pane.Control, "listBox1");
+            Host.Call(pane.Control, "fill_sheets", list, System.EventArgs.Empty);
+            Assert.Equal(Host.App.ActiveWorkbook.Sheets.Cast<Excel.Worksheet>().Select(w => w.Name), list.Items.Cast<string>());
+            list.SelectedItem = target.Name;
+            Host.Call(pane.Control, "listBox1_Click", list, System.EventArgs.Empty);
+            Assert.Same(target, Host.App.ActiveSheet);
+
+            pane.Visible = false;
+            Assert.False(Host.Ribbon.tool_btn_navigation.Checked);
+            Host.Ribbon.tool_btn_navigation.PerformClick();
+            Assert.Same(pane, Host.Panes.Cast<CustomTaskPane>().Single());
+            Assert.True(pane.Visible);
+            pane.Visible = false;
+        }
+
+        [Fact]
+        public void Pasted_lines_become_cells_and_a_list_object()
+        {
+            Excel.Worksheet sheet = Host.Sheet("粘贴");
+            sheet.Range["B2"].Select();
+            Host.Ribbon.tool_btn_tablecopy.PerformClick();
+            tool_tablecopy form = Host.Open<tool_tablecopy>();
+            Button ok = Host.Get<Button>(form, "btn_ok");
+            Assert.Equal(new[] { "请先粘贴表格内容！" }, Host.Answer(() => ok.PerformClick()));
+            Host.Get<TextBox>(form, "textBox1").Text = "名称\t数量\r\n苹果\t3\r\n梨\t5\r\n";
+            ok.PerformClick();
+            Assert.Equal("苹果|3|梨|5", string.Join("|", sheet.Cells[3, 2].Value, sheet.Cells[3, 3].Value, sheet.Cells[4, 2].Value, sheet.Cells[4, 3].Value));
+            Assert.Equal("$B$2:$C$4", Globals.Factory.GetVstoObject(sheet).Controls.Single().Range.Address);
+        }
+
+        [Fact]
+        public void Regex_matches_go_into_the_cell_to_the_right_and_a_bad_pattern_is_reported()
+        {
+            Excel.Worksheet sheet = Host.Sheet("正则");
+            sheet.Range["A1:A3"].Value = new object[,] { { "订单12和34" }, { "无数字" }, { "编号7" } };
+            sheet.Range["A1:A3"].Select();
+            Host.Ribbon.tool_btn_regular.PerformClick();
+            tool_regular form = Host.Open<tool_regular>();
+            Host.Get<TextBox>(form, "txt_pattern").Text = "(";
+            Assert.StartsWith("正则表达式错误：", Host.Answer(() => Host.Get<Button>(form, "btn_run").PerformClick()).Single());
+            Assert.Null(sheet.Cells[1, 2].Value);
+            Host.Get<TextBox>(form, "txt_pattern").Text = "\\d+";
+            Host.Get<Button>(form, "btn_run").PerformClick();
+            Assert.Equal(new object[] { "12,34", "", "7" }, new object[] { sheet.Cells[1, 2].Value, sheet.Cells[2, 2].Value, sheet.Cells[3, 2].Value });
+            form.Close();
+        }
     }
 }

@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -19,10 +19,8 @@ namespace dalvinor
         private TextBox txt_selectvalue;
         private Button btn_down;
         private string table_name;
-        // 表的列（不含s_isdel），按mapping中的顺序
-        private List<string> col_names = new List<string>();
-        private List<string> col_cns = new List<string>();
-        private List<string> col_types = new List<string>();
+        //表的列（不含删除标记列），顺序即工作表的列顺序
+        private DataRow[] columns;
 
         public db_select()
         {
@@ -32,99 +30,59 @@ namespace dalvinor
         private void db_select_Load(object sender, EventArgs e)
         {
             table_name = myClass.activeSelectSheetName;
+            columns = myClass.mapping.Select("TABLE_NAME='" + table_name + "'").Where(c => c["COLUMN_NAME"].ToString() != "s_isdel").ToArray();
             comboBox1.Items.Add("");
-            foreach (DataRow row in myClass.mapping.Select("TABLE_NAME='" + table_name.Replace("'", "''") + "'"))
+            foreach (DataRow row in columns)
             {
-                string col = Convert.ToString(row["COLUMN_NAME"]);
-                if (col == "s_isdel")
-                {
-                    continue;
-                }
-                string cn = Convert.ToString(row["COLUMN_CN"]);
-                col_names.Add(col);
-                col_cns.Add(cn == "" ? col : cn);
-                col_types.Add(Convert.ToString(row["DATA_TYPE"]));
-                comboBox1.Items.Add(cn == "" ? col : cn);
+                comboBox1.Items.Add(row["COLUMN_CN"]);
             }
             comboBox1.SelectedIndex = 0;
             comboBox2.SelectedIndex = 0;
-            try
-            {
-                StringBuilder whereChn = new StringBuilder();
-                myClass.def_wherestr(table_name, ref whereChn);
-                string chn = whereChn.ToString().TrimStart(',');
-                label_scope.Text = "数据范围：" + (chn == "" ? "全部" : chn);
-            }
-            catch (Exception ex)
-            {
-                label_scope.Text = "数据范围：" + ex.Message;
-            }
-            if (col_names.Count == 0)
-            {
-                label_result.Text = "没有找到该表的列信息，请重新登录后再试！";
-            }
+            StringBuilder whereChn = new StringBuilder();
+            myClass.def_wherestr(table_name, ref whereChn);
+            label_scope.Text = "数据范围：" + (whereChn.Length == 0 ? "全部" : whereChn.ToString().TrimStart(','));
         }
 
+        //按数据范围和筛选条件下载，第一行写中文列名
         private void btn_down_Click(object sender, EventArgs e)
         {
-            if (col_names.Count == 0)
+            StringBuilder whereChn = new StringBuilder();
+            StringBuilder where = myClass.def_wherestr(table_name, ref whereChn);
+            if (comboBox1.SelectedIndex > 0 && txt_selectvalue.Text != "")
             {
-                MessageBox.Show("没有找到该表的列信息，请重新登录后再试！");
-                return;
+                DataRow col = columns[comboBox1.SelectedIndex - 1];
+                bool isok = true;
+                string con = db_fun.getcondition(comboBox2.SelectedItem.ToString(), col["DATA_TYPE"].ToString(), txt_selectvalue.Text, "", ref isok);
+                if (!isok)
+                {
+                    MessageBox.Show(con);
+                    return;
+                }
+                where.Append(" and (").Append(col["COLUMN_NAME"]).Append(con).Append(")");
             }
             DataTable dt;
             try
             {
-                StringBuilder whereChn = new StringBuilder();
-                StringBuilder where = myClass.def_wherestr(table_name, ref whereChn);
-                int index = comboBox1.SelectedIndex;
-                if (index > 0 && txt_selectvalue.Text != "")
-                {
-                    bool isok = true;
-                    string con = db_fun.getcondition(comboBox2.SelectedItem.ToString(), col_types[index - 1], txt_selectvalue.Text, "", ref isok);
-                    if (!isok)
-                    {
-                        MessageBox.Show(con);
-                        return;
-                    }
-                    where.Append(" and (").Append(col_names[index - 1]).Append(con).Append(")");
-                }
-                string sql = "select `" + string.Join("`,`", col_names) + "` from " + myClass.userInfo.dbName + "." + table_name
-                    + where.ToString() + " order by s_uid";
-                dt = db_fun.get_table(sql);
+                dt = db_fun.get_table("select " + string.Join(",", columns.Select(c => c["COLUMN_NAME"])) + " from " + myClass.userInfo.dbName + "." + table_name + where + " order by s_uid");
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
                 return;
             }
-
-            try
+            object[,] arr = new object[dt.Rows.Count + 1, columns.Length];
+            for (int c = 0; c < columns.Length; c++)
             {
-                int rows = dt.Rows.Count;
-                int cols = col_names.Count;
-                object[,] arr = new object[rows + 1, cols];
-                for (int c = 0; c < cols; c++)
+                arr[0, c] = columns[c]["COLUMN_CN"];
+                for (int r = 0; r < dt.Rows.Count; r++)
                 {
-                    arr[0, c] = col_cns[c];
+                    arr[r + 1, c] = dt.Rows[r][c] == DBNull.Value ? null : dt.Rows[r][c];
                 }
-                for (int r = 0; r < rows; r++)
-                {
-                    for (int c = 0; c < cols; c++)
-                    {
-                        object v = dt.Rows[r][c];
-                        arr[r + 1, c] = v == DBNull.Value ? null : v;
-                    }
-                }
-                Excel.Worksheet sheet = myClass.ExcelApp.ActiveSheet;
-                sheet.Cells.Clear();
-                sheet.Range["A1"].Resize[rows + 1, cols].Value = arr;
-                label_result.Text = "下载了" + rows + "条数据";
             }
-            catch (Exception ex)
-            {
-                MessageBox.Show("写入工作表失败：" + ex.Message);
-            }
+            Excel.Worksheet sheet = myClass.ExcelApp.ActiveSheet;
+            sheet.Cells.Clear();
+            sheet.Range["A1"].Resize[dt.Rows.Count + 1, columns.Length].Value = arr;
+            label_result.Text = "下载了" + dt.Rows.Count + "条数据";
         }
 
         protected override void Dispose(bool disposing)

@@ -10,12 +10,11 @@ namespace dalvinor
         private Label label1;
         private TextBox txt_address;
         private Button btn_ok;
-        private Excel.AppEvents_SheetSelectionChangeEventHandler selection_handler;
-        private bool owner_shown = false;
 
         /// <summary>
         /// 选择范围：mode为"insert"或"update"，只影响标题
         /// </summary>
+        //mode为"insert"或"update"
         public db_selectrng(string mode)
         {
             InitializeComponent();
@@ -24,66 +23,27 @@ namespace dalvinor
 
         private void db_selectrng_Load(object sender, EventArgs e)
         {
-            try
-            {
-                txt_address.Text = myClass.ExcelApp.Selection.Address;
-            }
-            catch
-            {
-                txt_address.Text = "";
-            }
-            selection_handler = new Excel.AppEvents_SheetSelectionChangeEventHandler((object Sh, Excel.Range Target) => set_address(Target));
-            myClass.ExcelApp.SheetSelectionChange += selection_handler;
+            txt_address.Text = myClass.ExcelApp.Selection.Address;
+            myClass.ExcelApp.SheetSelectionChange += set_address;
         }
 
         //选中区域变化时更新地址
-        private void set_address(Excel.Range target)
+        private void set_address(object Sh, Excel.Range Target)
         {
-            if (IsDisposed)
-            {
-                return;
-            }
-            if (InvokeRequired)
-            {
-                BeginInvoke(new Action(() => set_address(target)));
-                return;
-            }
-            try
-            {
-                txt_address.Text = target != null ? target.Address : myClass.ExcelApp.Selection.Address;
-            }
-            catch
-            {
-            }
+            txt_address.Text = Target.Address;
         }
 
         private void btn_ok_Click(object sender, EventArgs e)
         {
-            Form owner = this.Owner;
             myClass.rangeAddress = txt_address.Text;
             this.Close();
-            show_owner(owner);
         }
 
+        //隐藏的插入/修改窗口重新显示，它会重新读取选中区域
         private void db_selectrng_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (selection_handler != null)
-            {
-                myClass.ExcelApp.SheetSelectionChange -= selection_handler;
-                selection_handler = null;
-            }
-            show_owner(this.Owner);
-        }
-
-        //隐藏的插入/修改窗口重新显示，它会重新读取选中区域；只显示一次
-        private void show_owner(Form owner)
-        {
-            if (owner_shown || owner == null || owner.IsDisposed)
-            {
-                return;
-            }
-            owner_shown = true;
-            owner.Show();
+            myClass.ExcelApp.SheetSelectionChange -= set_address;
+            this.Owner.Show();
         }
 
         protected override void Dispose(bool disposing)

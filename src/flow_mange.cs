@@ -14,8 +14,6 @@ namespace dalvinor
         private DataGridView grid_node;
         private DataGridView grid_branches;
         private Timer timer_load;
-        // 数据未到时多等几次
-        private int tick_count = 0;
 
         public flow_mange()
         {
@@ -24,73 +22,28 @@ namespace dalvinor
 
         private void flow_mange_Load(object sender, EventArgs e)
         {
-            // 审批流在后台任务中加载，等计时器到点再绑定
+            //审批流在后台加载，计时器到点后再绑定
             timer_load.Enabled = true;
         }
 
         private void timer_load_Tick(object sender, EventArgs e)
         {
-            tick_count++;
-            if (myClass.flow_process.Rows.Count == 0 && tick_count < 5)
-            {
-                return;
-            }
             timer_load.Enabled = false;
-            DataTable process = myClass.flow_process;
-            if (process.Rows.Count == 0 || !process.Columns.Contains("s_uid"))
-            {
-                label1.Text = "流程：没有审批流数据";
-                return;
-            }
-            flow_list.DisplayMember = process.Columns.Contains("s_sname") ? "s_sname" : "s_uid";
+            flow_list.DisplayMember = "s_sname";
             flow_list.ValueMember = "s_uid";
-            flow_list.DataSource = process;
-            show_flow();
-        }
-
-        private void flow_list_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            show_flow();
+            flow_list.DataSource = myClass.flow_process;
         }
 
         //显示所选流程的节点和分支
-        private void show_flow()
+        private void flow_list_SelectedIndexChanged(object sender, EventArgs e)
         {
-            DataRowView row = flow_list.SelectedItem as DataRowView;
-            if (row == null)
+            string uid = Convert.ToString(flow_list.SelectedValue);
+            if (uid == "")
             {
                 return;
             }
-            int uid;
-            if (!int.TryParse(Convert.ToString(row["s_uid"]), out uid))
-            {
-                return;
-            }
-            grid_node.DataSource = filter(myClass.flow_node, uid, "node_order");
-            grid_branches.DataSource = filter(myClass.flow_branches, uid, "");
-        }
-
-        private static DataView filter(DataTable table, int uid, string sort)
-        {
-            if (!table.Columns.Contains("process_id"))
-            {
-                return null;
-            }
-            DataView view = new DataView(table);
-            try
-            {
-                view.RowFilter = "process_id=" + uid;
-            }
-            catch (EvaluateException)
-            {
-                // process_id读成文本列时按文本比较
-                view.RowFilter = "process_id='" + uid + "'";
-            }
-            if (sort != "" && table.Columns.Contains(sort))
-            {
-                view.Sort = sort;
-            }
-            return view;
+            grid_node.DataSource = new DataView(myClass.flow_node, "process_id=" + uid, "node_order", DataViewRowState.CurrentRows);
+            grid_branches.DataSource = new DataView(myClass.flow_branches, "process_id=" + uid, "", DataViewRowState.CurrentRows);
         }
 
         protected override void Dispose(bool disposing)

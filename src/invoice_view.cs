@@ -13,135 +13,54 @@ namespace dalvinor
         private ListBox listBox1;
         private PictureBox pictureBox1;
         private Label label1;
-        // 每次选择加一，只显示最后一次选择的下载结果
-        private int load_index = 0;
-
-        //发票管理表的一行：开票日期(D)、发票号码(O)、价税合计(G)、存储文件名(AB)
-        private class invoice_row
-        {
-            public int row;
-            public string url;
-            public string text;
-            public override string ToString()
-            {
-                return text;
-            }
-        }
+        //每行发票的存储文件地址
+        private List<string> urls = new List<string>();
 
         public invoice_view()
         {
             InitializeComponent();
         }
 
-        private static string cell_text(Excel.Worksheet sheet, int r, int c)
-        {
-            object v = sheet.Cells[r, c].Value;
-            return v == null ? "" : v.ToString().Trim();
-        }
-
-        private static string file_name(string url)
-        {
-            return url.Substring(url.LastIndexOf('/') + 1);
-        }
-
+        //列出发票管理表的开票日期、发票号码、价税合计和存储文件名
         private void invoice_view_Load(object sender, EventArgs e)
         {
-            Excel.Worksheet sheet = null;
-            foreach (Excel.Worksheet sst in myClass.ExcelApp.ActiveWorkbook.Sheets)
+            Excel.Worksheet sheet;
+            try
             {
-                if (sst.Name == "发票管理")
-                {
-                    sheet = sst;
-                    break;
-                }
+                sheet = myClass.ExcelApp.ActiveWorkbook.Sheets["发票管理"];
             }
-            if (sheet == null)
+            catch
             {
                 MessageBox.Show("没有找到发票管理工作表，请先进行发票识别！");
                 this.Close();
                 return;
             }
-            int last = myClass.getLastRowIndex(sheet);
-            for (int r = 2; r <= last; r++)
+            for (int r = 2; r <= myClass.getLastRowIndex(sheet); r++)
             {
-                string date = cell_text(sheet, r, 4);
-                string num = cell_text(sheet, r, 15);
-                string amount = cell_text(sheet, r, 7);
-                string url = cell_text(sheet, r, 28);
-                if (date == "" && num == "" && amount == "" && url == "")
-                {
-                    continue;
-                }
-                listBox1.Items.Add(new invoice_row { row = r, url = url, text = date + "  " + num + "  " + amount + "  " + file_name(url) });
+                listBox1.Items.Add(sheet.Cells[r, 4].Value + "  " + sheet.Cells[r, 15].Value + "  " + sheet.Cells[r, 7].Value + "  " + sheet.Cells[r, 28].Value);
+                urls.Add(Convert.ToString(sheet.Cells[r, 28].Value));
             }
-            label1.Text = "共" + listBox1.Items.Count + "张发票";
+            label1.Text = "共" + urls.Count + "张发票";
         }
 
+        //下载选中行的发票文件并显示
         private async void listBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
-            invoice_row item = listBox1.SelectedItem as invoice_row;
-            if (item == null)
+            if (listBox1.SelectedIndex < 0)
             {
                 return;
             }
-            int index = ++load_index;
-            set_image(null);
-            if (item.url == "")
-            {
-                label1.Text = "第" + item.row + "行没有存储文件";
-                return;
-            }
-            label1.Text = "正在下载：" + file_name(item.url);
-            Dictionary<string, string> result;
+            string url = urls[listBox1.SelectedIndex];
+            Dictionary<string, string> file = await new cct_asydown().DownloadFilesAndConvertToBase64Async(new List<string> { url });
             try
             {
-                result = await new cct_asydown().DownloadFilesAndConvertToBase64Async(new List<string> { item.url });
-            }
-            catch (Exception ex)
-            {
-                result = new Dictionary<string, string> { { item.url, "Error: " + ex.Message } };
-            }
-            string b64;
-            result.TryGetValue(item.url, out b64);
-            if (InvokeRequired)
-            {
-                BeginInvoke(new Action(() => show_file(index, item, b64)));
-            }
-            else
-            {
-                show_file(index, item, b64);
-            }
-        }
-
-        private void show_file(int index, invoice_row item, string b64)
-        {
-            if (IsDisposed || index != load_index)
-            {
-                return;
-            }
-            if (b64 == null || b64.StartsWith("Error"))
-            {
-                label1.Text = "下载失败：" + (b64 ?? item.url);
-                return;
-            }
-            try
-            {
-                set_image(Image.FromStream(new MemoryStream(Convert.FromBase64String(b64))));
-                label1.Text = file_name(item.url);
+                pictureBox1.Image = Image.FromStream(new MemoryStream(Convert.FromBase64String(file[url])));
+                label1.Text = url;
             }
             catch
             {
-                label1.Text = "该文件不是图片（可能是PDF），无法预览：" + file_name(item.url);
-            }
-        }
-
-        private void set_image(Image img)
-        {
-            Image old = pictureBox1.Image;
-            pictureBox1.Image = img;
-            if (old != null)
-            {
-                old.Dispose();
+                pictureBox1.Image = null;
+                label1.Text = "无法显示该文件：" + file[url];
             }
         }
 

@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -22,61 +22,26 @@ namespace dalvinor
         //选中的每个单元格：匹配结果用逗号连接，写入右边的单元格
         private void btn_run_Click(object sender, EventArgs e)
         {
-            string pattern = txt_pattern.Text;
-            if (pattern == "")
-            {
-                MessageBox.Show("请输入正则表达式！");
-                return;
-            }
             Regex reg;
             try
             {
-                reg = new Regex(pattern);
+                reg = new Regex(txt_pattern.Text);
             }
             catch (ArgumentException ex)
             {
                 MessageBox.Show("正则表达式错误：" + ex.Message);
                 return;
             }
-
-            try
+            Excel.Range sel = myClass.ExcelApp.Selection;
+            for (int i = 1; i <= sel.Count; i++)
             {
-                Excel.Range sel = myClass.ExcelApp.Selection;
-                int count = sel.Count;
-                // 先读出所有单元格的文本，再写入，避免写入的结果又被当作原文
-                List<Excel.Range> cells = new List<Excel.Range>();
-                List<string> texts = new List<string>();
-                for (int i = 1; i <= count; i++)
+                object value = sel[i].Value;
+                if (value != null)
                 {
-                    Excel.Range cell = (Excel.Range)sel[i];
-                    object v = cell.Value;
-                    string text = v == null ? "" : v.ToString();
-                    if (text != "")
-                    {
-                        cells.Add(cell);
-                        texts.Add(text);
-                    }
+                    sel[i].Offset[0, 1].Value = string.Join(",", reg.Matches(value.ToString()).Cast<Match>().Select(m => m.Value));
                 }
-                int found = 0;
-                for (int i = 0; i < cells.Count; i++)
-                {
-                    List<string> values = new List<string>();
-                    foreach (Match m in reg.Matches(texts[i]))
-                    {
-                        values.Add(m.Value);
-                    }
-                    if (values.Count > 0)
-                    {
-                        found++;
-                    }
-                    cells[i].Offset[0, 1].Value = string.Join(",", values);
-                }
-                label_result.Text = "提取完成：" + cells.Count + "个单元格，" + found + "个有匹配";
             }
-            catch (Exception ex)
-            {
-                MessageBox.Show("提取失败：" + ex.Message);
-            }
+            label_result.Text = "提取完成";
         }
 
         protected override void Dispose(bool disposing)

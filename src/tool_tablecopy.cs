@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -25,42 +25,21 @@ namespace dalvinor
                 MessageBox.Show("请先粘贴表格内容！");
                 return;
             }
-            List<string> lines = new List<string>(textBox1.Text.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n'));
-            while (lines.Count > 0 && lines[lines.Count - 1].Trim() == "")
+            string[] lines = textBox1.Text.TrimEnd('\r', '\n').Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
+            int cols = lines.Max(l => l.Split('\t').Length);
+            object[,] arr = new object[lines.Length, cols];
+            for (int r = 0; r < lines.Length; r++)
             {
-                lines.RemoveAt(lines.Count - 1);
-            }
-            int rows = lines.Count;
-            int cols = 1;
-            List<string[]> cells = new List<string[]>();
-            foreach (string line in lines)
-            {
-                string[] parts = line.Split('\t');
-                cells.Add(parts);
-                cols = Math.Max(cols, parts.Length);
-            }
-            object[,] arr = new object[rows, cols];
-            for (int r = 0; r < rows; r++)
-            {
-                for (int c = 0; c < cells[r].Length; c++)
+                string[] cells = lines[r].Split('\t');
+                for (int c = 0; c < cells.Length; c++)
                 {
-                    arr[r, c] = cells[r][c];
+                    arr[r, c] = cells[c];
                 }
             }
-
-            try
-            {
-                Excel.Worksheet sheet = myClass.ExcelApp.ActiveSheet;
-                Excel.Range sel = myClass.ExcelApp.Selection;
-                Excel.Range range = sel.Cells[1, 1].Resize[rows, cols];
-                range.Value = arr;
-                Globals.Factory.GetVstoObject(sheet).Controls.AddListObject(range, "table" + fun_normal.radom(4)).AutoSetDataBoundColumnHeaders = true;
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show("粘贴为表格失败：" + ex.Message);
-                return;
-            }
+            Excel.Worksheet sheet = myClass.ExcelApp.ActiveSheet;
+            Excel.Range range = myClass.ExcelApp.Selection.Cells[1, 1].Resize[lines.Length, cols];
+            range.Value = arr;
+            Globals.Factory.GetVstoObject(sheet).Controls.AddListObject(range, "table" + fun_normal.radom(4)).AutoSetDataBoundColumnHeaders = true;
             this.Close();
         }
 

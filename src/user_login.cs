@@ -17,51 +17,29 @@ namespace dalvinor
             InitializeComponent();
         }
 
-        /// <summary>
-        /// 登录：成功后填写userInfo，拉取角色和表映射后关闭窗口
-        /// </summary>
+        //登录成功后填写userInfo，拉取角色和表映射后关闭窗口
         private void btn_login_Click(object sender, EventArgs e)
         {
-            string name = txt_name.Text.Trim();
-            string pwd = txt_pwd.Text;
-            if (name == "" || pwd == "")
+            if (txt_name.Text == "" || txt_pwd.Text == "")
             {
                 MessageBox.Show("用户名和密码不能为空！");
                 return;
             }
-
-            string result;
-            try
+            string result = myClass.User.login(txt_name.Text, txt_pwd.Text, myClass.userInfo.dbName);
+            if (result.StartsWith("error"))
             {
-                result = myClass.User.login(name, pwd, myClass.userInfo.dbName);
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show("登录失败：" + ex.Message);
+                MessageBox.Show(result);
                 return;
             }
-            if (result == null || result.StartsWith("error"))
-            {
-                MessageBox.Show(result ?? "error：登录失败");
-                return;
-            }
-
-            // tokenStr№tokenuser№isadmin№project№power№sqlStr
+            //tokenStr№tokenuser№isadmin№project№power№sqlStr
             string[] arr = result.Split('№');
-            bool isadmin;
-            if (arr.Length < 6 || !bool.TryParse(arr[2], out isadmin))
-            {
-                MessageBox.Show("登录返回信息有误：" + result);
-                return;
-            }
+            myClass.userInfo.tokenStr = arr[0];
             myClass.userInfo.tokenuser = arr[1];
-            myClass.userInfo.isadmin = isadmin;
+            myClass.userInfo.isadmin = bool.Parse(arr[2]);
             myClass.userInfo.project = arr[3];
             myClass.userInfo.power = arr[4];
             myClass.userInfo.sqlStr = arr[5];
-            myClass.userInfo.userName = name;
-            myClass.userInfo.tokenStr = arr[0];
-
+            myClass.userInfo.userName = txt_name.Text;
             myClass.getuserroleandmapping();
             this.Close();
         }

@@ -141,5 +141,49 @@ namespace dalvinor.tests
             form.Close();
             Assert.True(Host.Ribbon.flow_set.Enabled);
         }
+
+        static string NewTable(string caption, string columns)
+        {
+            Relogin();
+            string table = "t_" + fun_normal.radom(6);
+            user u = myClass.userInfo;
+            myClass.DBCtrl.createDT("demo", table, caption, "admin", u.sqlStr, u.tokenuser, u.tokenStr);
+            myClass.DBCtrl.runSql("alter table demo." + table + columns, u.sqlStr, u.tokenuser, u.tokenStr);
+            Relogin();
+            return table;
+        }
+
+        [Fact]
+        public void Excel_table_writes_the_tables_captions_into_a_new_sheet()
+        {
+            string caption = "货品" + fun_normal.radom(4);
+            database_manger form = OpenManager(NewTable(caption, " add qty int null comment '数量'"), 1);
+            Host.Get<Button>(form, "btn_exceltable").PerformClick();
+            form.Close();
+            Microsoft.Office.Interop.Excel.Worksheet sheet = Host.App.ActiveSheet;
+            Assert.Equal(caption, sheet.Name);
+            Assert.Equal("uid,创建人,修改人,创建时间,更新时间,名称,部门,备注,审批流,审批状态,数量", string.Join(",", Enumerable.Range(1, 12).Select(c => (string)sheet.Cells[1, c].Value)).TrimEnd(','));
+        }
+
+        [Fact]
+        public void Admin_drops_a_column_and_then_the_table()
+        {
+            string table = NewTable("待删" + fun_normal.radom(4), " add qty int null comment '数量', add spec varchar(20) null comment '规格'");
+            database_manger form = OpenManager(table, 0);
+            DataGridView grid = Host.Get<DataGridView>(form, "dataGridView1");
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => !r.IsNewRow && r.Cells["itemvalue"].Value.ToString() == "qty").Cells["item"];
+            Host.Call(form, "dataGridView1_CellMouseDoubleClick", grid, null);
+            Assert.Single(Host.Answer(() => Host.Get<Button>(form, "deletecol_btn").PerformClick()));
+            Assert.Equal("删除操作完成，关闭本窗口重新打开查看！", Host.Get<Label>(form, "msg_db2").Text);
+            Assert.Equal(new[] { "spec" }, Host.Query("select column_name from information_schema.columns where table_schema = 'demo' and table_name = @p0 and column_name in ('qty', 'spec')", table).AsEnumerable().Select(r => r[0].ToString()));
+
+            Host.Answer(() => Host.Get<Button>(form, "deletecol_btn").PerformClick());
+            Assert.StartsWith("操作失败，原因：", Host.Get<Label>(form, "msg_db2").Text);
+            Host.Get<TabControl>(form, "tabControl1").SelectedIndex = 1;
+            Assert.Single(Host.Answer(() => Host.Get<Button>(form, "deltable_btn").PerformClick()));
+            Assert.Equal("删除操作完成，关闭本窗口重新打开查看！", Host.Get<Label>(form, "msg_db").Text);
+            form.Close();
+            Assert.Empty(Host.Query("select 1 from information_schema.tables where table_schema = 'demo' and table_name = @p0", table).Rows);
+        }
     }
 }

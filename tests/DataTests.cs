@@ -152,5 +152,27 @@ namespace dalvinor.tests
             Host.Sheet("无表").Activate();
             Assert.Equal(new[] { "该sheet没有对应的数据库表，如果是新增的表格请重新登录拉取最新表信息！" }, Host.Answer(() => Host.Ribbon.db_btn_update.PerformClick()));
         }
+
+        [Fact]
+        public void Range_picker_follows_the_selection_and_hands_it_back_to_the_upload_form()
+        {
+            Host.Login("user1", "user123");
+            sheet.Cells.Clear();
+            sheet.Range["A1"].Resize[3, 2].Value = new object[,] { { "名称", "数量" }, { "甲", 1 }, { "乙", 2 } };
+            sheet.Range["A2:B2"].Select();
+            Host.Ribbon.db_btn_insert.PerformClick();
+            db_insert form = Host.Open<db_insert>();
+            Host.Call(form, "btn_selectrng_Click", null, EventArgs.Empty);
+            Assert.False(form.Visible);
+            db_selectrng picker = Host.Open<db_selectrng>();
+            sheet.Range["A2:B3"].Select();
+            Assert.Equal("$A$2:$B$3", Host.Get<TextBox>(picker, "txt_address").Text);
+            Host.Get<Button>(picker, "btn_ok").PerformClick();
+            Assert.Equal("$A$2:$B$3", myClass.rangeAddress);
+            Assert.True(form.Visible);
+            Assert.Equal("甲", Host.Get<Panel>(form, "panel1").Controls.OfType<TextBox>().First().Text);
+            form.Close();
+            myClass.rangeAddress = "";
+        }
     }
 }

@@ -2,7 +2,7 @@
 # Sourced by test.sh and start.sh: installs the Debian packages that are missing (as root),
 # starts MariaDB and loads stubs/schema.sql, and starts Xvfb on :99 when no display is set.
 cd "$(dirname "${BASH_SOURCE[0]}")/.." || return 1
-pkgs="mono-devel libmono-system-windows-forms4.0-cil libmono-system-web-extensions4.0-cil libmono-microsoft-csharp4.0-cil libgdiplus xvfb xauth mariadb-server fonts-wqy-zenhei"
+pkgs="mono-devel libmono-system-windows-forms4.0-cil libmono-system-web-extensions4.0-cil libmono-microsoft-csharp4.0-cil libgdiplus xvfb x11-utils mariadb-server fonts-wqy-zenhei"
 missing=$(for p in $pkgs; do dpkg -s "$p" >/dev/null 2>&1 || echo "$p"; done)
 if [ -n "$missing" ]; then
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $missing >/dev/null || return 1
@@ -14,8 +14,9 @@ fi
 mariadb < stubs/schema.sql || return 1
 if [ -z "$DISPLAY" ]; then
   export DISPLAY=:99
-  if ! xdpyinfo -display :99 >/dev/null 2>&1 && ! [ -e /tmp/.X11-unix/X99 ]; then
+  if ! xdpyinfo >/dev/null 2>&1; then
+    rm -f /tmp/.X99-lock /tmp/.X11-unix/X99
     (Xvfb :99 -screen 0 1600x1000x24 >/dev/null 2>&1 &)
-    sleep 2
+    for i in $(seq 20); do xdpyinfo >/dev/null 2>&1 && break; sleep 0.5; done
   fi
 fi

@@ -11,6 +11,8 @@ static class Program
     static void Main()
     {
         Application.EnableVisualStyles();
+        // Excel keeps running when an add-in's dialog throws; show the error instead.
+        Application.ThreadException += (s, e) => MessageBox.Show(e.Exception.ToString());
         var excel = new Microsoft.Office.Interop.Excel.Application();
         var panes = new CustomTaskPaneCollection();
         var addIn = new dalvinor.ThisAddIn(new ApplicationFactory(), excel, panes);

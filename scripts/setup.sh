@@ -11,7 +11,10 @@ if ! mariadb -e 'select 1' >/dev/null 2>&1; then
   service mariadb start >/dev/null 2>&1 || (mkdir -p /run/mysqld && chown mysql /run/mysqld && mysqld_safe --user=mysql >/dev/null 2>&1 &)
   for i in $(seq 60); do mariadb -e 'select 1' >/dev/null 2>&1 && break; sleep 1; done
 fi
-mariadb < stubs/schema.sql || return 1
+# The tests start from a fresh database; the start keeps the data of earlier runs.
+if [ -n "$DALVINOR_FRESH_DB" ] || ! mariadb -e 'use demo' >/dev/null 2>&1; then
+  mariadb < stubs/schema.sql || return 1
+fi
 if [ -z "$DISPLAY" ]; then
   export DISPLAY=:99
   if ! xdpyinfo >/dev/null 2>&1; then

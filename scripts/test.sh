@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds the add-in, the stand-ins and the tests, then runs the tests with xunit.console under mono.
-source "$(dirname "$0")/setup.sh" || exit 1
+DALVINOR_FRESH_DB=1 source "$(dirname "$0")/setup.sh" || exit 1
 dotnet build tests/tests.csproj -c Release -v q -nologo || exit 1
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3" -path '*net48*' -name xunit.console.exe | head -1)
 mono "$runner" tests/bin/Release/net48/tests.dll -noshadow -parallel none | tee /tmp/dalvinor-tests.log

@@ -28,12 +28,8 @@ namespace Microsoft.Office.Tools
         string tabSig;
         bool updating, selPending;
 
-        public DataGridView Grid { get; } = new DataGridView();
-        public TabControl RibbonTabs { get; } = new TabControl { Dock = DockStyle.Top, Height = 136 };
-        public FlowLayoutPanel SheetTabs => sheetTabs;
-        public Panel PaneArea => paneArea;
-        // The WinForms control shown for each ribbon control (Button, or CheckBox for a toggle).
-        public IReadOnlyDictionary<RibbonControl, ButtonBase> RibbonButtons => buttons;
+        readonly DataGridView Grid = new DataGridView();
+        readonly TabControl RibbonTabs = new TabControl { Dock = DockStyle.Top, Height = 136 };
 
         public ExcelHost(XL.Application app, CustomTaskPaneCollection panes, IEnumerable<RibbonBase> ribbons)
         {
@@ -180,7 +176,7 @@ namespace Microsoft.Office.Tools
             : v is DateTime t ? t.ToString(t.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss") : Convert.ToString(v, CultureInfo.InvariantCulture) ?? "";
 
         // Redraws title, sheet tabs, cells, fills and selection from the model (also called by the 300 ms timer).
-        public void RefreshView()
+        void RefreshView()
         {
             var ws = app.ActiveSheet;
             Text = "Excel (stand-in) - " + app.ActiveWorkbook.Name;

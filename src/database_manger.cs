@@ -74,7 +74,7 @@ namespace dalvinor
             {
                 myClass.mapping.DefaultView.RowFilter = String.Format(@"TABLE_NAME = '{0}'", table_list.SelectedValue?.ToString());
 
-                table_en.Text = table_list.SelectedItem.ToString();
+                table_en.Text = table_list.SelectedValue.ToString();
                 deltablename.Text = "数据表:" + table_list.SelectedItem.ToString();
 
                 label13.Text = "当前编辑"+deltablename.Text;
@@ -353,9 +353,9 @@ namespace dalvinor
                 if (int.TryParse(res, out tempNum))
                 {
                     msg_db2.Text = mytype.chnname+"列操作完成，关闭本窗口重新打开查看！";
-                    // The edit state is reset so the next click on createColumn builds a new
-                    // column instead of modifying this one.
-                    mytype = null;
+                    // The edit state is reset to a blank column, so the next click on createColumn
+                    // builds a new column instead of modifying this one.
+                    mytype = new columnTypeClass();
                     myClass.getonlycolmapping();
 
                 }
@@ -493,10 +493,10 @@ namespace dalvinor
         //删除列
         private void delete_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show(String.Format("确定删除数据表{0}的列{1}吗？", table_list.SelectedItem.ToString(), mytype.chnname), "删除", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (MessageBox.Show(String.Format("确定删除数据表{0}的列{1}吗？", mytype.tabelname, mytype.chnname), "删除", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
 
-                String sqlStr = String.Format("alter table {0}.{1} DROP COLUMN {2}", myClass.userInfo.dbName, table_list.SelectedValue.ToString(), mytype.engname);
+                String sqlStr = String.Format("alter table {0}.{1} DROP COLUMN {2}", myClass.userInfo.dbName, mytype.tabelname, mytype.engname);
 
                 String res = myClass.DBCtrl.runSql(sqlStr, myClass.userInfo.sqlStr, myClass.userInfo.tokenuser, myClass.userInfo.tokenStr);
 

@@ -87,6 +87,7 @@ namespace dalvinor
             catch (Exception Emsg)
             {
                 MessageBox.Show(Emsg.ToString());
+                dt = null;
             }
             return dt;
         }
@@ -126,7 +127,7 @@ namespace dalvinor
                 // 访问选中行的数据
                 DataGridViewRow selectedRow = dataGridView1.Rows[selectedRowIndex];
 
-                return_value = selectedRow.Cells[col_name].Value.ToString();
+                return_value = Convert.ToString(selectedRow.Cells[col_name].Value);
 
 
             }

@@ -26,6 +26,7 @@ namespace dalvinor
         int colcount = 0;
         string sheetEnName = "";
         bool haveproject = false;
+        bool typeok = true;
         private int thisindex = 1;
         private System.Collections.Generic.List<TextBox> txtlist = new System.Collections.Generic.List<TextBox>();
         DateTime dt;

@@ -109,6 +109,7 @@ namespace dalvinor
         private void startedit()
         {
             haveproject = false;
+            typeok = true;
             try
             {
                 int dataColumnCount = mysheet.UsedRange.Columns.Count;
@@ -173,6 +174,7 @@ namespace dalvinor
                                     txt.Text = tableChooserWindow.GetSelectedTableInfo();
                                 };
                                 tableChooserWindow.ShowDialog();
+                                tableChooserWindow.Dispose();
 
                             };
                         }
@@ -190,7 +192,8 @@ namespace dalvinor
                 sqlstr.Remove(sqlstr.Length - 1, 1).Append(") values ");
                 thisindex = 1;
                 editValue(thisindex);
-                nextBtn.Enabled = true;
+                nextBtn.Enabled = rowcount > 1;
+                submit.Enabled = true;
             }
             catch (KeyNotFoundException)
             {
@@ -266,11 +269,11 @@ namespace dalvinor
                     }
 
                     string txtvalue = fun_normal.addsqlstr(txt.Tag.ToString(), txt.Text);
-                    // A value whose result starts with "error" is reported and left out, which
-                    // shortens that tuple by one value.
+                    // A value whose result starts with "error" is reported and stops the insert.
                     if (txtvalue.StartsWith("error"))
                     {
                         MessageBox.Show(txtvalue);
+                        typeok = false;
                     }
                     else
                     {
@@ -306,6 +309,7 @@ namespace dalvinor
                         if (txtvalue.StartsWith("error"))
                         {
                             MessageBox.Show(txtvalue);
+                            typeok = false;
                         }
                         else
                         {
@@ -334,8 +338,8 @@ namespace dalvinor
                 {
                     flag = false;
                     MessageBox.Show("第" + thisindex + "条选中信息的第" + i + "列应该为数字！");
-                    // Setting thisindex past the row range stops the submit loop and, for a date
-                    // failure, also the insert check in submit_Click.
+                    // Moving thisindex to the end of the rows stops the submit loop; typeok then
+                    // stops the insert in submit_Click.
                     thisindex = rowcount;
                     break;
                 }
@@ -350,6 +354,7 @@ namespace dalvinor
                     break;
                 }
             }
+            typeok = typeok && flag;
             return flag;
         }
 
@@ -382,6 +387,7 @@ namespace dalvinor
                     break;
                 }
             }
+            typeok = typeok && flag;
             return flag;
         }
 
@@ -405,9 +411,9 @@ namespace dalvinor
             {
                 addSqlStr();
             }
-            // The insert only runs when the row counter reached the end; a failing check may have
-            // moved it there.
-            if (thisindex >= rowcount)
+            // The insert only runs when the row counter reached the end and no row failed its
+            // checks.
+            if (thisindex >= rowcount && typeok)
             {
                 if (Debugger.IsAttached)
                 {

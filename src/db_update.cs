@@ -19,6 +19,7 @@ namespace dalvinor
         int thisindex = 1;
         DateTime dt;
         bool first;
+        bool typeok = true;
         List<TextBox> txtlist = new List<TextBox>();
 
         List<int> rowNumbers = new List<int>();
@@ -91,6 +92,8 @@ namespace dalvinor
                 myClass.NumList.Clear();
                 myClass.DateList.Clear();
                 txtlist.Clear();
+                panel1.Controls.Clear();
+                typeok = true;
                 sqlstr.Clear();
                 updateStr.Clear();
                 sqlstr.Append("insert into ").Append(myClass.userInfo.dbName).Append(".").Append(myClass.tablemapping[mysheet.Name]).Append(" (s_modifier,");
@@ -122,6 +125,7 @@ namespace dalvinor
                                     txt.Text = tableChooserWindow.GetSelectedTableInfo();
                                 };
                                 tableChooserWindow.ShowDialog();
+                                tableChooserWindow.Dispose();
                             };
                         }
                     }
@@ -134,7 +138,8 @@ namespace dalvinor
                 updateStr.Remove(updateStr.Length - 1, 1);
                 thisindex = 1;
                 editValue(thisindex);
-                nextBtn.Enabled = true;
+                nextBtn.Enabled = rowcount > 1;
+                submit.Enabled = true;
             } catch (KeyNotFoundException) {
                 MessageBox.Show("检测到不在数据表里的列，请勿自行增加列、修改列名字！");
             } catch (Exception ex) {
@@ -179,7 +184,7 @@ namespace dalvinor
             foreach (TextBox txt in txtlist) {
                 if (txt.Enabled || txt.Name== "s_uid") {
                     string resstr = fun_normal.addsqlstr(txt.Tag.ToString(), txt.Text);
-                    if (resstr.StartsWith("error")) MessageBox.Show(resstr);
+                    if (resstr.StartsWith("error")) { MessageBox.Show(resstr); typeok = false; }
                     else sqlstr.Append(resstr);
                 }
             }
@@ -202,7 +207,7 @@ namespace dalvinor
             addSqlStr();
             sqlstr.Append(" on duplicate key update ").Append(updateStr.ToString());
 
-            if (thisindex >= rowcount) {
+            if (thisindex >= rowcount && typeok) {
                 if(System.Diagnostics.Debugger.IsAttached) System.IO.File.WriteAllText(@"C:\txt\txtstr.txt", sqlstr.ToString());
                 string excelReturn = db_fun.update_value(sqlstr.ToString());
                 int affectedRows = -1;
@@ -243,6 +248,7 @@ namespace dalvinor
                 }
             }
 
+            typeok = typeok && allok;
             return allok;
         }
         #endregion  检查数据合法性

@@ -251,7 +251,8 @@ namespace dalvinor
             DataRow[] rows0 = currentList.Select($"tablename='{tablename}'");
             if (rows0.Length == 0)
             {
-                return int.Parse(currentList.Rows[0]["defrole"].ToString());
+                // Without any role row (an empty list) only the user's own rows are allowed.
+                return currentList.Rows.Count == 0 ? 0 : int.Parse(currentList.Rows[0]["defrole"].ToString());
             }
             //1部门检查 0录入人 2有权限
             return int.Parse(rows0[0]["role"].ToString());

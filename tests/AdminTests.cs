@@ -42,12 +42,17 @@ namespace dalvinor.tests
             form.Close();
 
             form = OpenManager(table, 2);
+            Assert.Equal(table, Host.Get<Label>(form, "table_en").Text);
             Host.Get<TextBox>(form, "engcolumn").Text = "spec_code";
             Host.Get<TextBox>(form, "chncolumn").Text = "编码";
             Host.Get<ComboBox>(form, "colmnType").SelectedValue = "varchar";
             Host.Get<TextBox>(form, "columnlength").Text = "30";
             Host.Get<Button>(form, "createColumn").PerformClick();
             Assert.Equal("编码列操作完成，关闭本窗口重新打开查看！", Host.Get<Label>(form, "msg_db2").Text);
+            // After a create the editor holds a blank column: index and delete act on nothing.
+            Host.Get<Button>(form, "button2").PerformClick();
+            Assert.Equal("如果是添加外键，也需要勾选唯一索引！", Host.Get<Label>(form, "msg_db2").Text);
+            Assert.Single(Host.Answer(() => Host.Get<Button>(form, "deletecol_btn").PerformClick(), DialogResult.No));
             form.Close();
             Assert.Equal("编码", Column(table, "spec_code", "column_comment"));
             Assert.Equal("30", Column(table, "spec_code", "character_maximum_length"));
@@ -102,6 +107,16 @@ namespace dalvinor.tests
             form.Close();
             DataRow fk = Host.Query("select constraint_name, referenced_table_name, referenced_column_name from information_schema.key_column_usage where table_schema = 'demo' and table_name = @p0 and column_name = @p1", child, link).Rows[0];
             Assert.Equal(new object[] { link + "_foreign", parent, "code" }, fk.ItemArray);
+
+            // The picker of the linked box: clicking its blank new row picks an empty value.
+            if (db_fun.mysql == null) db_fun.mysql_fullstr();
+            myClass.columnmapping = myClass.getColumnMapping(parent);
+            db_foreigntable picker = new db_foreigntable(parent, "code", "x");
+            picker.Show();
+            DataGridView rows = Host.Get<DataGridView>(picker, "dataGridView1");
+            rows.CurrentCell = rows.Rows[rows.Rows.Count - 1].Cells["code"];
+            Assert.Equal("", picker.GetSelectedTableInfo());
+            picker.Close();
         }
 
         [Fact]
@@ -173,8 +188,12 @@ namespace dalvinor.tests
             DataGridView grid = Host.Get<DataGridView>(form, "dataGridView1");
             grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => !r.IsNewRow && r.Cells["itemvalue"].Value.ToString() == "qty").Cells["item"];
             Host.Call(form, "dataGridView1_CellMouseDoubleClick", grid, null);
+            // The edited column is dropped from its own table, whatever the list shows by then.
+            ListBox tables = Host.Get<ListBox>(form, "table_list");
+            tables.SelectedValue = "s6_user";
             Assert.Single(Host.Answer(() => Host.Get<Button>(form, "deletecol_btn").PerformClick()));
             Assert.Equal("删除操作完成，关闭本窗口重新打开查看！", Host.Get<Label>(form, "msg_db2").Text);
+            tables.SelectedValue = table;
             Assert.Equal(new[] { "spec" }, Host.Query("select column_name from information_schema.columns where table_schema = 'demo' and table_name = @p0 and column_name in ('qty', 'spec')", table).AsEnumerable().Select(r => r[0].ToString()));
 
             Host.Answer(() => Host.Get<Button>(form, "deletecol_btn").PerformClick());

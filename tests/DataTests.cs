@@ -91,6 +91,14 @@ namespace dalvinor.tests
             Assert.Equal("更新了2条数据，请点击下载数据刷新数据。", Host.Get<Label>(form, "label2").Text);
             DataTable rows = Host.Query("select name, s_author, s_modifier, s_dep, qty from " + table + " where spec = @p0 order by s_uid", spec);
             Assert.Equal(new[] { "甲|user1|user1|2|3", "O'Neil|user1|user1|2|4" }, rows.AsEnumerable().Select(r => string.Join("|", r.ItemArray)));
+
+            // A new one-row selection: next has nothing to step to, and submit inserts the row once.
+            sheet.Range["A2:E2"].Select();
+            Host.Get<Button>(form, "btn_selectrange").PerformClick();
+            Host.Get<Button>(form, "nextBtn").PerformClick();
+            Assert.Empty(Host.Answer(() => Host.Get<Button>(form, "submit").PerformClick()));
+            Assert.Equal("更新了1条数据，请点击下载数据刷新数据。", Host.Get<Label>(form, "label2").Text);
+            Assert.Equal(3, Host.Query("select 1 from " + table + " where spec = @p0", spec).Rows.Count);
             form.Close();
         }
 
@@ -100,12 +108,14 @@ namespace dalvinor.tests
             Host.Login("user1", "user123");
             string spec = "bad" + fun_normal.radom(4);
             sheet.Cells.Clear();
-            sheet.Range["A1"].Resize[3, 3].Value = new object[,] { { "数量", "日期", "规格" }, { "三", "2024-01-02", spec }, { 4, "昨天", spec } };
+            sheet.Range["A1"].Resize[4, 3].Value = new object[,] { { "数量", "日期", "规格" }, { "三", "2024-01-02", spec }, { 4, "昨天", spec }, { 5, "2024-01-03", spec } };
             db_insert form = OpenInsert("A2:C2");
-            Assert.Contains("第1条选中信息的第1列应该为数字！", Host.Answer(() => Host.Get<Button>(form, "submit").PerformClick()));
+            Assert.Equal(new[] { "第1条选中信息的第1列应该为数字！" }, Host.Answer(() => Host.Get<Button>(form, "submit").PerformClick()));
+            Assert.NotEqual("更新失败，详细信息见弹窗", Host.Get<Label>(form, "label2").Text);
             form.Close();
-            form = OpenInsert("A3:C3");
-            Assert.Contains("第1条选中信息的第2列应该为日期！", Host.Answer(() => Host.Get<Button>(form, "submit").PerformClick()));
+            form = OpenInsert("A3:C4");
+            Assert.Equal(new[] { "第3条选中信息的第2列应该为日期！" }, Host.Answer(() => Host.Get<Button>(form, "submit").PerformClick()));
+            Assert.NotEqual("更新失败，详细信息见弹窗", Host.Get<Label>(form, "label2").Text);
             form.Close();
             Assert.Empty(Host.Query("select 1 from " + table + " where spec = @p0", spec).Rows);
         }
@@ -125,6 +135,14 @@ namespace dalvinor.tests
             Assert.Empty(Host.Answer(() => Host.Get<Button>(form, "submit").PerformClick()));
             Assert.Equal("更新了2条数据，请点击下载数据刷新数据。", Host.Get<Label>(form, "label2").Text);
             Assert.Equal(new[] { "7|user1", "8|user1" }, Host.Query("select qty, s_modifier from " + table + " where spec = @p0 order by s_uid", spec).AsEnumerable().Select(r => string.Join("|", r.ItemArray)));
+
+            // Selected again with a non-number in the first row: the boxes are rebuilt, and the
+            // refused row stops the whole statement.
+            sheet.Cells[2, 11].Value = "x";
+            Host.Get<Button>(form, "btn_selectrange").PerformClick();
+            Assert.Equal(2 * Host.Get<System.Collections.Generic.List<TextBox>>(form, "txtlist").Count, Host.Get<Panel>(form, "panel1").Controls.Count);
+            Assert.Equal(new[] { "第1条选中信息的第11列应该为数字！", "error:x不是数字！" }, Host.Answer(() => Host.Get<Button>(form, "submit").PerformClick()));
+            Assert.NotEqual("更新失败，详细信息见弹窗", Host.Get<Label>(form, "label2").Text);
             form.Close();
         }
 

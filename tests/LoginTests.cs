@@ -67,6 +67,10 @@ namespace dalvinor.tests
             Assert.Equal(1, myClass.check_function("t_a"));
             Assert.Equal(2, myClass.check_function("t_b"));
             Assert.Equal(0, myClass.check_function("t_c"));
+            DataTable roleRows = myClass.currentList;
+            myClass.currentList = Table("tablename,role,defrole");
+            Assert.Equal(0, myClass.check_function("t_a"));
+            myClass.currentList = roleRows;
 
             myClass.wherestr = Table("tablename,wherestr", new object[] { "t_b", "qty>1" });
             StringBuilder chn = new StringBuilder();

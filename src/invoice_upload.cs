@@ -249,6 +249,7 @@ namespace dalvinor
             else
             {
                 textBox1.Text += "\r\n文件识别错误,无返回值,请重试！";
+                ocrResult = new Dictionary<string, string>();
             }
         }
 
@@ -357,18 +358,23 @@ namespace dalvinor
             int ocrCount = 0;
             foreach (KeyValuePair<string, string> f in fileList)
             {
-                string fileext = Path.GetExtension(f.Key);
+                string fileext = Path.GetExtension(f.Key).ToLower();
                 ocrCount += 1;
-                // Comparing against lowercase ".pdf" means the page count is read only for files
-                // whose extension is already lowercase.
                 if (fileext == ".pdf" && !onePage.Checked)
                 {
-                    iTextSharp.text.pdf.PdfReader pdfReader = new iTextSharp.text.pdf.PdfReader(f.Key);
-                    // This adds the page count minus one, because the file was already counted
-                    // once above. For example, three files where one is a 4-page PDF give 3 + 3 =
-                    // 6. When onePage is checked every file counts as 1.
-                    ocrCount += pdfReader.NumberOfPages; ocrCount -= 1;
-                    pdfReader.Close();
+                    try
+                    {
+                        iTextSharp.text.pdf.PdfReader pdfReader = new iTextSharp.text.pdf.PdfReader(f.Key);
+                        // This adds the page count minus one, because the file was already counted
+                        // once above. For example, three files where one is a 4-page PDF give 3 + 3 =
+                        // 6. When onePage is checked every file counts as 1.
+                        ocrCount += pdfReader.NumberOfPages; ocrCount -= 1;
+                        pdfReader.Close();
+                    }
+                    catch (Exception)
+                    {
+                        // A PDF that cannot be read counts as one page; its recognition reports the error.
+                    }
                 }
             }
             if (fileList.Count > 0)
@@ -402,6 +408,7 @@ namespace dalvinor
             else
             {
                 textBox1.Text += "\r\n文件识别错误,无返回值,请重试！";
+                ocrResult = new Dictionary<string, string>();
             }
         }
 
@@ -430,8 +437,8 @@ namespace dalvinor
                 invoice.words_result.Payee,
                 invoice.words_result.InvoiceTypeOrg,
                 "'" + invoice.words_result.InvoiceCode,
-                invoice.words_result.InvoiceNum,
-                invoice.words_result.CheckCode,
+                "'" + invoice.words_result.InvoiceNum,
+                "'" + invoice.words_result.CheckCode,
                 invoice.words_result.PurchaserRegisterNum,
                 invoice.words_result.PurchaserAddress,
                 invoice.words_result.PurchaserBank,
@@ -450,9 +457,9 @@ namespace dalvinor
             catch (Exception error)
             {
                 // If the JSON does not parse or a field access fails, the exception text goes into
-                // column A instead of a data row. x keeps the value from getLastRowIndex if that
-                // call succeeded, and stays 1 otherwise.
-                sheet.get_Range("a1").get_Offset(x - 1, 0).get_Resize(1, 1).set_Value(System.Reflection.Missing.Value, error.ToString());
+                // column A of the new row instead of a data row. x keeps the value from
+                // getLastRowIndex if that call succeeded, and stays 1 otherwise.
+                sheet.get_Range("a1").get_Offset(x, 0).get_Resize(1, 1).set_Value(System.Reflection.Missing.Value, error.ToString());
             }
         }
 

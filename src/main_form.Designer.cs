@@ -291,6 +291,8 @@ namespace dalvinor
         //绑定事件
         private void Application_SheetSelectionChange(object Sh, Excel.Range Target)
         {
+            // 换了工作表（或工作簿）时先在原表上恢复聚光
+            if (shn != (Sh as Excel.Worksheet)) ClearSpotlight();
             shn = Sh as Excel.Worksheet;
             ChangeColors(Target);
             if (myClass.ExcelApp.ActiveWorkbook.Name != wbn)
@@ -344,7 +346,7 @@ namespace dalvinor
         // 给选中单元格所在的行和列上色
         private void ChangeColors(Excel.Range Target)
         {
-            if (Target.Count > 1)
+            if (Target.CountLarge > 1)
             {
                 ClearSpotlight();
             }

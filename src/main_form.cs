@@ -256,7 +256,7 @@ namespace dalvinor
                             // Every selected uid must parse as an integer before its raw value
                             // goes into the IN list; one bad row aborts the whole delete with
                             // nothing sent, though the rows stay coloured by addcolor.
-                            if(int.TryParse(wbt.Cells[row, uid_column].Value2.ToString(), out num))
+                            if(int.TryParse(Convert.ToString(wbt.Cells[row, uid_column].Value2), out num))
                             {
                                 str.Append(wbt.Cells[row, uid_column].Value2).Append(",");
                             }
@@ -568,10 +568,10 @@ namespace dalvinor
                     if (wbt.Name != "目录")
                     {
                         // One row per other sheet: index, a hyperlink to its A1, last used row and
-                        // last used column. A sheet name containing spaces or quotes goes into the
-                        // link unquoted.
+                        // last used column. The sheet name is quoted in the link, so names with
+                        // spaces or punctuation work too.
                         new_create.Range["A1:d1"].Offset[i, 0].Formula = new string[] { i.ToString(),
-                            "=HYPERLINK(\"#" + wbt.Name + "!A1\",\"" + wbt.Name + "\")",
+                            "=HYPERLINK(\"#'" + wbt.Name.Replace("'", "''") + "'!A1\",\"" + wbt.Name + "\")",
                             myClass.getLastRowIndex(wbt).ToString(),
                             myClass.getLastColmunIndex(wbt).ToString()
                         };

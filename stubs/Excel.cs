@@ -213,6 +213,7 @@ namespace Microsoft.Office.Interop.Excel
         public Range Rows => new Range(ws, R1, C1, R2, C2, 1);
         public Range Columns => new Range(ws, R1, C1, R2, C2, 2);
         public int Count => mode == 1 ? NR : mode == 2 ? NC : checked((int)Area);
+        public long CountLarge => mode == 1 ? NR : mode == 2 ? NC : Area;
         public Range EntireRow => new Range(ws, R1, 1, R2, Worksheet.MaxCol);
         public Range EntireColumn => new Range(ws, 1, C1, Worksheet.MaxRow, C2);
         public Range this[object row, object col] { get { int r = R1 + I(row) - 1, c = C1 + I(col) - 1; return new Range(ws, r, c, r, c); } }

@@ -158,6 +158,8 @@ namespace dalvinor.tests
 
             sheet.Cells[2, 1].Value = "abc";
             Assert.Equal(new[] { "uid列存在非数字的情况，请检查您的数据是否出错，或重新获取数据再尝试！" }, Host.Answer(() => Host.Ribbon.db_del.PerformClick()));
+            sheet.Cells[2, 1].Value = null;
+            Assert.Equal(new[] { "uid列存在非数字的情况，请检查您的数据是否出错，或重新获取数据再尝试！" }, Host.Answer(() => Host.Ribbon.db_del.PerformClick()));
         }
 
         [Fact]

@@ -78,8 +78,12 @@ namespace dalvinor.tests
             invoice_upload form = Open();
             Excel.Worksheet sheet = Host.App.ActiveSheet;
             int last = myClass.getLastRowIndex(sheet);
-            Assert.Empty(StartOcr(form, Invoice("a.png", "20000001", "120.50"), Invoice("b.png", "20000002", "99.00"), Invoice("c.png", null, null)));
-            Assert.Equal(new[] { "'044031900111|20000001|120.50|2024年01月02日", "'044031900111|20000002|99.00|2024年01月02日" },
+            // Every page of a PDF counts; one that cannot be read is a failed file.
+            Host.Get<CheckBox>(form, "onePage").Checked = false;
+            string broken = Path.Combine(dir, "d.pdf");
+            File.WriteAllText(broken, "not a pdf");
+            Assert.Empty(StartOcr(form, Invoice("a.png", "20000001", "120.50"), Invoice("b.png", "20000002", "99.00"), Invoice("c.png", null, null), broken));
+            Assert.Equal(new[] { "'044031900111|'20000001|120.50|2024年01月02日", "'044031900111|'20000002|99.00|2024年01月02日" },
                 new[] { last + 1, last + 2 }.Select(r => sheet.Cells[r, 14].Value + "|" + sheet.Cells[r, 15].Value + "|" + sheet.Cells[r, 8].Value + "|" + sheet.Cells[r, 4].Value));
             Assert.Null(sheet.Cells[last + 3, 15].Value);
             string stored = sheet.Cells[last + 1, 28].Value;
@@ -88,7 +92,12 @@ namespace dalvinor.tests
             Finish(form);
             TextBox report = Host.Get<TextBox>(form, "textBox1");
             Assert.Contains("识别发票数量:2", report.Text);
-            Assert.Contains("非发票文件/识别错误数量:1", report.Text);
+            Assert.Contains("非发票文件/识别错误数量:2", report.Text);
+
+            // A reply that does not parse is reported in column A of a new row.
+            Host.Call(form, "getValue", sheet, "{}", "x.png");
+            Assert.Null(sheet.Cells[last + 2, 1].Value);
+            Assert.Contains("NullReferenceException", (string)sheet.Cells[last + 3, 1].Value);
         }
 
         [Fact]
@@ -107,7 +116,7 @@ namespace dalvinor.tests
             int last = myClass.getLastRowIndex(sheet);
             Host.Get<Button>(form, "star_ocr").PerformClick();
             Finish(form);
-            Assert.Equal("30000001", sheet.Cells[last + 1, 15].Value);
+            Assert.Equal("'30000001", sheet.Cells[last + 1, 15].Value);
             Assert.Equal(myClass.qcloud_bucket_url + "upload/" + code + "/p.png", sheet.Cells[last + 1, 28].Value);
         }
 

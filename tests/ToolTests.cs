@@ -17,7 +17,7 @@ namespace dalvinor.tests
             Excel.Worksheet dir = Host.App.ActiveWorkbook.Sheets["目录"];
             Assert.Equal(new object[] { "序号", "表名", "使用行数", "使用列数" }, Enumerable.Range(1, 4).Select(c => (object)dir.Cells[1, c].Value));
             int row = Enumerable.Range(2, 50).First(r => dir.Cells[r, 2].Value == a.Name);
-            Assert.Equal("=HYPERLINK(\"#" + a.Name + "!A1\",\"" + a.Name + "\")", dir.Cells[row, 2].Formula);
+            Assert.Equal("=HYPERLINK(\"#'" + a.Name + "'!A1\",\"" + a.Name + "\")", dir.Cells[row, 2].Formula);
             Assert.Equal("3", dir.Cells[row, 3].Value.ToString());
             Assert.Single(Globals.Factory.GetVstoObject(dir).Controls);
 
@@ -46,6 +46,19 @@ namespace dalvinor.tests
             Assert.False(Host.Ribbon.tool_btn_light.Checked);
             Assert.Equal(16777215L, (long)sheet.Cells[8, 20].Interior.Color);
             Assert.Equal(16777215L, (long)sheet.Cells[1, 3].Interior.Color);
+
+            // On again: selecting the whole sheet clears it, and a selection in another workbook
+            // clears this sheet and leaves the other one untouched.
+            Host.Ribbon.tool_btn_light.PerformClick();
+            sheet.Cells.Select();
+            Assert.Equal(16777215L, (long)sheet.Cells[8, 20].Interior.Color);
+            sheet.Cells[8, 3].Select();
+            Excel.Worksheet other = Host.App.Workbooks.Add().ActiveSheet;
+            other.Cells[2, 2].Select();
+            sheet.Activate();
+            Assert.False(Host.Ribbon.tool_btn_light.Checked);
+            Assert.Equal(16777215L, (long)sheet.Cells[8, 20].Interior.Color);
+            Assert.Equal(16777215L, (long)other.Cells[8, 20].Interior.Color);
         }
 
         [Fact]

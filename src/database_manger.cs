@@ -88,6 +88,8 @@ namespace dalvinor
             tabControl1.SelectTab(tabPage3);//转到数据列管理;
 
             DataGridViewRow dr = dataGridView1.CurrentRow;
+            // The blank row at the end of the grid holds no column.
+            if (dr.IsNewRow) return;
             // Column names starting with "s_" are system fields. They are never loaded into the
             // editor, so they cannot be changed or dropped from this form.
             if (!dr.Cells["itemvalue"].Value.ToString().StartsWith("s_"))

@@ -186,6 +186,8 @@ namespace dalvinor.tests
             string table = NewTable("待删" + fun_normal.radom(4), " add qty int null comment '数量', add spec varchar(20) null comment '规格'");
             database_manger form = OpenManager(table, 0);
             DataGridView grid = Host.Get<DataGridView>(form, "dataGridView1");
+            grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells["item"];
+            Host.Call(form, "dataGridView1_CellMouseDoubleClick", grid, null);
             grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => !r.IsNewRow && r.Cells["itemvalue"].Value.ToString() == "qty").Cells["item"];
             Host.Call(form, "dataGridView1_CellMouseDoubleClick", grid, null);
             // The edited column is dropped from its own table, whatever the list shows by then.

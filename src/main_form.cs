@@ -212,25 +212,23 @@ namespace dalvinor
                 // name missing from tablemapping throws here, because check_role has only vetted
                 // the same name a moment earlier.
                 myClass.columnmapping = myClass.mapping.Select($"TABLE_NAME='{myClass.tablemapping[wbt.Name]}'").AsEnumerable().ToDictionary(p => Convert.ToString(p["COLUMN_CN"]), p => Convert.ToString(p["COLUMN_NAME"]));
-                Excel.Range select1 = wbt.Application.Selection as Excel.Range;
+                Excel.Range selection = wbt.Application.Selection as Excel.Range;
 
 
-                List<int> dbzg = fun_normal.get_select_rowcount(select1);
+                List<int> rows = fun_normal.get_select_rowcount(selection);
 
 
-                int dbget = select1.Columns.Count;
+                int colcount = selection.Columns.Count;
 
 
-                int idea = dbzg.Count;
+                int rowcount = rows.Count;
 
-                int num = 0;
-
-                if(idea > 0)
+                if(rowcount > 0)
                 {
-                    db_fun.addcolor(wbt, select1, true);
+                    db_fun.addcolor(wbt, selection, true);
                     string title;
                     int uid_column = 0;
-                    for (int i=1; i <= dbget; i++)
+                    for (int i=1; i <= colcount; i++)
                     {
                         // Row 1 must hold the Chinese column titles; a title absent from
                         // columnmapping throws a KeyNotFoundException, and the scan stops at the
@@ -250,13 +248,13 @@ namespace dalvinor
                         // touched.
                         str.Append("update ").Append(myClass.userInfo.dbName).Append(".").Append(myClass.tablemapping[wbt.Name]).Append(" set s_isdel=1 where s_uid in (");
 
-                        for (int i = 1; i <= idea; i++)
+                        for (int i = 1; i <= rowcount; i++)
                         {
-                            int row = dbzg[i - 1];
+                            int row = rows[i - 1];
                             // Every selected uid must parse as an integer before its raw value
                             // goes into the IN list; one bad row aborts the whole delete with
                             // nothing sent, though the rows stay coloured by addcolor.
-                            if(int.TryParse(Convert.ToString(wbt.Cells[row, uid_column].Value2), out num))
+                            if(int.TryParse(Convert.ToString(wbt.Cells[row, uid_column].Value2), out int _))
                             {
                                 str.Append(wbt.Cells[row, uid_column].Value2).Append(",");
                             }
@@ -268,7 +266,7 @@ namespace dalvinor
                         }
                         
                         // Drops the trailing comma left by the loop, e.g. "in (12,15," becomes "in
-                        // (12,15)". At least one uid was appended, since idea > 0 and any
+                        // (12,15)". At least one uid was appended, since rowcount > 0 and any
                         // non-numeric row has already returned.
                         str.Remove(str.Length - 1, 1).Append(")");
                         if (MessageBox.Show("请仔细核对标有底色的行，确认是否删除？", "删除", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)

@@ -70,7 +70,7 @@ namespace dalvinor
             this.groupBox6 = new System.Windows.Forms.GroupBox();
             this.def_value = new System.Windows.Forms.TextBox();
             this.label7 = new System.Windows.Forms.Label();
-            this.isIndexbox = new System.Windows.Forms.CheckBox();
+            this.isNullablebox = new System.Windows.Forms.CheckBox();
             this.columnlength = new System.Windows.Forms.TextBox();
             this.label11 = new System.Windows.Forms.Label();
             this.colmnType = new System.Windows.Forms.ComboBox();
@@ -194,7 +194,7 @@ namespace dalvinor
             this.deltable_btn.TabIndex = 12;
             this.deltable_btn.Text = "删除选定的数据表";
             this.deltable_btn.UseVisualStyleBackColor = true;
-            this.deltable_btn.Click += new System.EventHandler(this.button1_Click);
+            this.deltable_btn.Click += new System.EventHandler(this.deltable_btn_Click);
             // 
             // groupBox1
             // 
@@ -635,7 +635,7 @@ namespace dalvinor
             // 
             this.groupBox6.Controls.Add(this.def_value);
             this.groupBox6.Controls.Add(this.label7);
-            this.groupBox6.Controls.Add(this.isIndexbox);
+            this.groupBox6.Controls.Add(this.isNullablebox);
             this.groupBox6.Controls.Add(this.columnlength);
             this.groupBox6.Controls.Add(this.label11);
             this.groupBox6.Controls.Add(this.colmnType);
@@ -669,17 +669,17 @@ namespace dalvinor
             this.label7.TabIndex = 90;
             this.label7.Text = "默认值：";
             // 
-            // isIndexbox
+            // isNullablebox
             // 
-            this.isIndexbox.AutoSize = true;
-            this.isIndexbox.Location = new System.Drawing.Point(9, 196);
-            this.isIndexbox.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
-            this.isIndexbox.Name = "isIndexbox";
-            this.isIndexbox.Size = new System.Drawing.Size(74, 19);
-            this.isIndexbox.TabIndex = 89;
-            this.isIndexbox.Text = "允许空";
-            this.isIndexbox.UseVisualStyleBackColor = true;
-            this.isIndexbox.CheckedChanged += new System.EventHandler(this.isIndexbox_CheckedChanged);
+            this.isNullablebox.AutoSize = true;
+            this.isNullablebox.Location = new System.Drawing.Point(9, 196);
+            this.isNullablebox.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
+            this.isNullablebox.Name = "isNullablebox";
+            this.isNullablebox.Size = new System.Drawing.Size(74, 19);
+            this.isNullablebox.TabIndex = 89;
+            this.isNullablebox.Text = "允许空";
+            this.isNullablebox.UseVisualStyleBackColor = true;
+            this.isNullablebox.CheckedChanged += new System.EventHandler(this.isNullablebox_CheckedChanged);
             // 
             // columnlength
             // 
@@ -850,7 +850,7 @@ namespace dalvinor
         private System.Windows.Forms.GroupBox groupBox6;
         private System.Windows.Forms.TextBox def_value;
         private System.Windows.Forms.Label label7;
-        private System.Windows.Forms.CheckBox isIndexbox;
+        private System.Windows.Forms.CheckBox isNullablebox;
         private System.Windows.Forms.TextBox columnlength;
         private System.Windows.Forms.Label label11;
         private System.Windows.Forms.ComboBox colmnType;

@@ -122,7 +122,7 @@ namespace dalvinor
                 chncolumn.Text = mytype.chnname;
                 colmnType.SelectedValue = mytype.type;
                 columnlength.Text = mytype.length;
-                isIndexbox.Checked = mytype.nullable;
+                isNullablebox.Checked = mytype.nullable;
                 isuniquebox.Checked = mytype.isunique;
                 def_value.Text = mytype.defaultvalue;
 
@@ -189,11 +189,11 @@ namespace dalvinor
 
         }
         //修改列是否允许空
-        private void isIndexbox_CheckedChanged(object sender, EventArgs e)
+        private void isNullablebox_CheckedChanged(object sender, EventArgs e)
         {
             if (mytype != null)
             {
-                mytype.nullable = isIndexbox.Checked;
+                mytype.nullable = isNullablebox.Checked;
             }
         }
 
@@ -244,8 +244,7 @@ namespace dalvinor
 
                 String res = myClass.DBCtrl.runSql(sqlStr, myClass.userInfo.sqlStr, myClass.userInfo.tokenuser, myClass.userInfo.tokenStr);
 
-                int tempNum = -1;
-                if (int.TryParse(res, out tempNum))
+                if (int.TryParse(res, out _))
                 {
                     msg_db2.Text = "索引操作完成，关闭本窗口重新打开查看！";
                     myClass.getonlycolmapping();
@@ -299,7 +298,7 @@ namespace dalvinor
                 mytype.chnname = chncolumn.Text;
                 mytype.type = colmnType.SelectedValue.ToString();
                 mytype.length = columnlength.Text;
-                mytype.nullable = isIndexbox.Checked;
+                mytype.nullable = isNullablebox.Checked;
                 mytype.defaultvalue = def_value.Text;
 
                 sqlstr.Append("alter table ").Append(myClass.userInfo.dbName).Append(".");
@@ -351,8 +350,7 @@ namespace dalvinor
 
                 String res = myClass.DBCtrl.runSql(sqlstr.ToString(), myClass.userInfo.sqlStr, myClass.userInfo.tokenuser, myClass.userInfo.tokenStr);
 
-                int tempNum = -1;
-                if (int.TryParse(res, out tempNum))
+                if (int.TryParse(res, out _))
                 {
                     msg_db2.Text = mytype.chnname+"列操作完成，关闭本窗口重新打开查看！";
                     // The edit state is reset to a blank column, so the next click on createColumn
@@ -410,7 +408,6 @@ namespace dalvinor
         {
             string ss;
             ss = colmnType.SelectedValue.ToString();
-            int i = 20;
 
             if (!myClass.isMatchCharAndNumber(engcolumn.Text) || engcolumn.Text.Length < 3)
             {
@@ -444,7 +441,7 @@ namespace dalvinor
             // before the format check. So "10,2" becomes "20" for these types.
             if (ss == "char" || ss == "varchar")
             {
-                if (!int.TryParse(columnlength.Text, out i))
+                if (!int.TryParse(columnlength.Text, out _))
                 {
                     columnlength.Text = "20";
                 }
@@ -466,7 +463,7 @@ namespace dalvinor
         }
 
         //删除表
-        private void button1_Click(object sender, EventArgs e)
+        private void deltable_btn_Click(object sender, EventArgs e)
         {
             if(MessageBox.Show(String.Format("确定删除数据表{0}吗？", table_list.SelectedItem.ToString()), "删除", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
@@ -475,8 +472,7 @@ namespace dalvinor
 
                 String res = myClass.DBCtrl.runSql(sqlStr, myClass.userInfo.sqlStr, myClass.userInfo.tokenuser, myClass.userInfo.tokenStr);
 
-                int tempNum = -1;
-                if (int.TryParse(res, out tempNum))
+                if (int.TryParse(res, out _))
                 {
                     msg_db.Text = "删除操作完成，关闭本窗口重新打开查看！";
                     myClass.getonlytablemapping();
@@ -502,8 +498,7 @@ namespace dalvinor
 
                 String res = myClass.DBCtrl.runSql(sqlStr, myClass.userInfo.sqlStr, myClass.userInfo.tokenuser, myClass.userInfo.tokenStr);
 
-                int tempNum = -1;
-                if (int.TryParse(res, out tempNum))
+                if (int.TryParse(res, out _))
                 {
                     msg_db2.Text = "删除操作完成，关闭本窗口重新打开查看！";
                     myClass.getonlycolmapping();
@@ -543,17 +538,17 @@ namespace dalvinor
             
            
 
-            string nn = table_list.GetItemText(table_list.SelectedItem);
+            string sheetName = table_list.GetItemText(table_list.SelectedItem);
 
             
-            Microsoft.Office.Interop.Excel.Workbook workBook = myClass.ExcelApp.ActiveWorkbook as Microsoft.Office.Interop.Excel.Workbook;
+            Microsoft.Office.Interop.Excel.Workbook workBook = myClass.ExcelApp.ActiveWorkbook;
             Microsoft.Office.Interop.Excel.Worksheet workSheet = null;
             //从Excel中获得sheet
             foreach (Microsoft.Office.Interop.Excel.Worksheet sheet in workBook.Sheets)
             {
                 // A sheet whose name equals the table's display text is reused and activated
                 // instead of being created again.
-                if (sheet.Name == nn)
+                if (sheet.Name == sheetName)
                 {
                     workSheet = sheet;
                     sheet.Activate();
@@ -564,30 +559,30 @@ namespace dalvinor
             {
                 
                 Microsoft.Office.Interop.Excel.Worksheet activeSheet = workBook.Sheets.Add();  //新增sheet表;
-                activeSheet.Name = table_list.GetItemText(table_list.SelectedItem);
+                activeSheet.Name = sheetName;
 
                 int d = myClass.mapping.DefaultView.Count;
 
 
                 // Fixed headings come first, in this order. Table column captions follow, skipping
                 // any caption already present, so no heading repeats.
-                List<string> td = new List<string>(){"uid","创建人","修改人","创建时间","更新时间","名称","部门","备注" };
+                List<string> titles = new List<string>(){"uid","创建人","修改人","创建时间","更新时间","名称","部门","备注" };
                 foreach (DataRowView dr in myClass.mapping.DefaultView)
                 {
                     string s1 = dr["COLUMN_CN"].ToString();
-                    if (!td.Contains(s1))
+                    if (!titles.Contains(s1))
                     {
-                        td.Add(s1);
+                        titles.Add(s1);
                     }
                 
                 }
                 // The "删除" caption is never written to the sheet.
-                td.Remove("删除");
+                titles.Remove("删除");
                 
 
                 // The header row is written from A1 across d - 1 cells, where d is the row count
                 // of the filtered view.
-                activeSheet.Range["a1"].Resize[1, d - 1].Value = td.ToArray();
+                activeSheet.Range["a1"].Resize[1, d - 1].Value = titles.ToArray();
 
             }
             else

@@ -74,7 +74,7 @@ namespace dalvinor.tests
                 Host.Get<TextBox>(form, "chncolumn").Text = c[1];
                 Host.Get<ComboBox>(form, "colmnType").SelectedValue = c[2];
                 Host.Get<TextBox>(form, "def_value").Text = c[3];
-                Host.Get<CheckBox>(form, "isIndexbox").Checked = true;
+                Host.Get<CheckBox>(form, "isNullablebox").Checked = true;
                 Host.Get<Button>(form, "createColumn").PerformClick();
                 Assert.Equal(c[1] + "列操作完成，关闭本窗口重新打开查看！", Host.Get<Label>(form, "msg_db2").Text);
                 form.Close();

@@ -62,10 +62,10 @@ namespace dalvinor
 
                 sql_selectcol = "select *";
             }
-            var datatableStrings = new System.Text.StringBuilder();
-            @where= myClass.def_wherestr(table_name, ref datatableStrings);
+            var whereChn = new System.Text.StringBuilder();
+            where = myClass.def_wherestr(table_name, ref whereChn);
 
-            dataGridView1.DataSource = sqlstr(pageindex);
+            dataGridView1.DataSource = get_page(pageindex);
             comboBox1.DataSource = new BindingSource(myClass.columnmapping, null);
             comboBox1.ValueMember = "Value";
             comboBox1.DisplayMember = "Key";
@@ -74,12 +74,12 @@ namespace dalvinor
             comboBox2.SelectedIndex = 0;
 
         }
-        private DataTable sqlstr(int pageindex,
+        private DataTable get_page(int pageindex,
             string wherestr = "")
         {
             string SQLvalues =
-             $"{sql_selectcol} from {myClass.userInfo.dbName}.{table_name}" + @where.ToString()+$"{wherestr} order by s_uid " +
-             $" limit {(pageindex - 1) * 40},{(40).ToString()}";
+             $"{sql_selectcol} from {myClass.userInfo.dbName}.{table_name}" + where.ToString()+$"{wherestr} order by s_uid " +
+             $" limit {(pageindex - 1) * 40},40";
             try
             {
                 dt = db_fun.get_table(SQLvalues);
@@ -103,7 +103,7 @@ namespace dalvinor
             if (isok)
             {
                 where2.Append(" and (").Append(comboBox1.SelectedValue.ToString()).Append(sql_where).Append(")");
-                dataGridView1.DataSource = sqlstr(pageindex, where2.ToString());
+                dataGridView1.DataSource = get_page(pageindex, where2.ToString());
             }
             else
             {
@@ -114,7 +114,7 @@ namespace dalvinor
         private void next_page_Click(object sender, EventArgs e)
         {
             pageindex++;
-            dataGridView1.DataSource = sqlstr(pageindex, where2.ToString());
+            dataGridView1.DataSource = get_page(pageindex, where2.ToString());
         }
 
         private void dataGridView1_SelectionChanged(object sender, EventArgs e)

@@ -212,7 +212,7 @@ namespace dalvinor
         {
             // The selection is indexed cell by cell row-major, so the last cell of row n is n *
             // colcount; with 3 columns, row 2 ends at cell 6. Its Row gives the sheet row to read.
-            int selectRow = myrange[rowsNum * colcount].Row; ;
+            int selectRow = myrange[rowsNum * colcount].Row;
             int index = 1;
             // Sheet row 1 holds the header captions, so a selection starting there leaves the
             // boxes unfilled.

@@ -14,7 +14,6 @@ namespace dalvinor
         /// <summary>
         /// 选择范围：mode为"insert"或"update"，只影响标题
         /// </summary>
-        //mode为"insert"或"update"
         public db_selectrng(string mode)
         {
             InitializeComponent();

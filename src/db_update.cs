@@ -35,7 +35,7 @@ namespace dalvinor
 
         private void db_update_Load(object sender, EventArgs e)
         {
-            rangeAddress.Text = (string)(myClass.rangeAddress == "" ? Globals.ThisAddIn.Application.Selection.Address : myClass.rangeAddress);
+            rangeAddress.Text = myClass.rangeAddress == "" ? Globals.ThisAddIn.Application.Selection.Address : myClass.rangeAddress;
            
             try {
                 addColor.Checked = myClass.userInfo.addColor;
@@ -48,7 +48,7 @@ namespace dalvinor
                 foreignkey = myClass.mapping.Select($"TABLE_NAME='{sheetEnName}' and referencetable is not null").AsEnumerable().ToDictionary(p => Convert.ToString(p["COLUMN_NAME"]), p => Convert.ToString(p["referencetable"]));
                 foreigncolkey = myClass.mapping.Select($"TABLE_NAME='{sheetEnName}' and referencetable is not null").AsEnumerable().ToDictionary(p => Convert.ToString(p["COLUMN_NAME"]), p => Convert.ToString(p["referencecol"]));
 
-            } catch(Exception exx) {
+            } catch(Exception) {
                 MessageBox.Show("未登录或账户无插入、修改数据的权限，请联系管理员！");
                 this.Close();
             }
@@ -209,14 +209,14 @@ namespace dalvinor
 
             if (thisindex >= rowcount && typeok) {
                 if(System.Diagnostics.Debugger.IsAttached) System.IO.File.WriteAllText(@"C:\txt\txtstr.txt", sqlstr.ToString());
-                string excelReturn = db_fun.update_value(sqlstr.ToString());
+                string result = db_fun.update_value(sqlstr.ToString());
                 int affectedRows = -1;
-                int.TryParse(excelReturn, out affectedRows);
+                int.TryParse(result, out affectedRows);
                 if (affectedRows > 0) {
                     label2.Text = "更新了" + (affectedRows / 2).ToString() + "条数据，请点击下载数据刷新数据。";
                 } else {
                     label2.Text = "更新失败，详细信息见弹窗";
-                    mymessagebox mmsg = new mymessagebox(excelReturn);
+                    mymessagebox mmsg = new mymessagebox(result);
                     mmsg.Show();
                 }
             }

@@ -36,7 +36,7 @@ namespace dalvinor
         /// Field count used for sheet layout: data rows span col + 1 columns starting at B, and the
         /// header spans col + 2 columns starting at A.
         /// </summary>
-        private int col = 2 * 13;
+        private int col = 26;
         /// <summary>
         /// Maps the full local path to the generated storage name. file_mapping holds the reverse
         /// lookup from storage name to the original file name, used in the upload report.
@@ -153,19 +153,19 @@ namespace dalvinor
         {
 
             //获取token
-            string rut = myClass.User.getqToken(myClass.userInfo.tokenuser, myClass.userInfo.tokenStr);
+            string reply = myClass.User.getqToken(myClass.userInfo.tokenuser, myClass.userInfo.tokenStr);
 
-            if (!rut.StartsWith("error"))
+            if (!reply.StartsWith("error"))
             {
                 // The token response is expected to hold five '№'-separated parts, the last two
                 // parsed as long. An "error" response stops the load, so no QR code is made and no
                 // sheet is prepared.
-                string[] data = rut.Split('№');
+                string[] data = reply.Split('№');
                 myClass.qToken = new qcloudToken(data[0], data[1], data[2], long.Parse(data[3]), long.Parse(data[4]));
             }
             else
             {
-                MessageBox.Show(rut);
+                MessageBox.Show(reply);
                 return;
             }
             // The nine-character code is appended to the QR link and later passed to

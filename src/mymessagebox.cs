@@ -6,8 +6,6 @@ namespace dalvinor
 {
     public class mymessagebox : Form
     {
-        private System.Windows.Forms.TextBox textBox;
-
         private System.ComponentModel.IContainer components = null;
 
         private TextBox textBox1;

@@ -191,7 +191,7 @@ namespace dalvinor
             this.Name = "db_insert";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "往数据库插入数据";
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.insertDate_FormClosed);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.db_insert_FormClosed);
             this.Load += new System.EventHandler(this.db_insert_Load);
             this.VisibleChanged += new System.EventHandler(this.db_insert_VisibleChanged);
             ((System.ComponentModel.ISupportInitialize)(this.btn_selectrng)).EndInit();

@@ -56,11 +56,11 @@ namespace dalvinor
             // The dialog hides while the picker is open; showing it again triggers the reload in
             // the visibility handler.
             Hide();
-            db_selectrng insertDateWindow = new db_selectrng("insert");
-            insertDateWindow.Owner = this;
-            insertDateWindow.StartPosition = FormStartPosition.Manual;
-            insertDateWindow.Location = new System.Drawing.Point(Screen.PrimaryScreen.Bounds.Width / 2, 320);
-            insertDateWindow.Show();
+            db_selectrng rangeWindow = new db_selectrng("insert");
+            rangeWindow.Owner = this;
+            rangeWindow.StartPosition = FormStartPosition.Manual;
+            rangeWindow.Location = new System.Drawing.Point(Screen.PrimaryScreen.Bounds.Width / 2, 320);
+            rangeWindow.Show();
         }
 
         /// <summary>
@@ -462,7 +462,7 @@ namespace dalvinor
             user.setConfig("addColor", addColor.Checked.ToString());
         }
 
-        private void insertDate_FormClosed(object sender, FormClosedEventArgs e)
+        private void db_insert_FormClosed(object sender, FormClosedEventArgs e)
         {
             // Highlighting is cleared when the dialog closes.
             db_fun.cleanColor(mysheet, true, addColor.Checked);
